@@ -1,0 +1,12 @@
+namespace Lormemex.Cogs.Logging
+{
+    public enum Category
+    {
+        Trace,
+        Debug,
+        Info,
+        Warning,
+        Error,
+        Fatal
+    }
+}

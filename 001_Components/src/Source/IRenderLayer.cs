@@ -1,0 +1,7 @@
+namespace Lormemex.Cogs
+{
+    public interface IRenderLayer
+    {
+        int RenderLayer { get; set; }
+    }
+}

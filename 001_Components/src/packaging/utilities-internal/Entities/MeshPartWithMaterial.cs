@@ -1,0 +1,24 @@
+using Lormemex.Cogs.Components;
+using Lormemex.Cogs.Math;
+
+namespace Lormemex.Cogs
+{
+  public class MeshPartWithMaterial : Entity
+  {
+    public MeshPartWithMaterial()
+      : base()
+    {
+      TransformComponent = Components.Create<TransformComponent>();
+      SceneComponent = Components.Create<SceneComponent>();
+      MeshComponent = Components.Create<MeshComponent>();
+      MeshRenderComponent = Components.Create<MeshRenderComponent>();
+      MaterialComponent = Components.Create<MaterialComponent>();
+    }
+
+    public TransformComponent TransformComponent { get; }
+    public SceneComponent SceneComponent { get; }
+    public MeshComponent MeshComponent { get; }
+    public MeshRenderComponent MeshRenderComponent { get; }
+    public MaterialComponent MaterialComponent { get; }
+  }
+}
