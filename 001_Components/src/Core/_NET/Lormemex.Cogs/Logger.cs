@@ -13,14 +13,14 @@ namespace Lormemex.Cogs
       var messageStr = Marshal.PtrToStringAnsi(message);
       var sourceStr = Marshal.PtrToStringAnsi(source);
 
-      switch((LogCategory)category)
+      switch((Category)category)
       {
-        case LogCategory.Trace: nativeLog.Trace(sourceStr + " - " + messageStr); break;
-        case LogCategory.Debug: nativeLog.Debug(sourceStr + " - " + messageStr); break;
-        case LogCategory.Info: nativeLog.Info(sourceStr + " - " + messageStr); break;
-        case LogCategory.Warning: nativeLog.Warning(sourceStr + " - " + messageStr); break;
-        case LogCategory.Error: nativeLog.Error(sourceStr + " - " + messageStr); break;
-        case LogCategory.Fatal: nativeLog.Fatal(sourceStr + " - " + messageStr); break;
+        case Category.Trace: nativeLog.Trace(sourceStr + " - " + messageStr); break;
+        case Category.Debug: nativeLog.Debug(sourceStr + " - " + messageStr); break;
+        case Category.Info: nativeLog.Info(sourceStr + " - " + messageStr); break;
+        case Category.Warning: nativeLog.Warning(sourceStr + " - " + messageStr); break;
+        case Category.Error: nativeLog.Error(sourceStr + " - " + messageStr); break;
+        case Category.Fatal: nativeLog.Fatal(sourceStr + " - " + messageStr); break;
       }
     }
 
@@ -30,14 +30,14 @@ namespace Lormemex.Cogs
       var messageStr = Marshal.PtrToStringAnsi(message);
       var sourceStr = Marshal.PtrToStringAnsi(source);
 
-      switch((LogCategory)category)
+      switch((Category)category)
       {
-        case LogCategory.Trace: nativeLog.Trace(fileStr, line, sourceStr + " - " + messageStr); break;
-        case LogCategory.Debug: nativeLog.Debug(fileStr, line, sourceStr + " - " + messageStr); break;
-        case LogCategory.Info: nativeLog.Info(fileStr, line, sourceStr + " - " + messageStr); break;
-        case LogCategory.Warning: nativeLog.Warning(fileStr, line, sourceStr + " - " + messageStr); break;
-        case LogCategory.Error: nativeLog.Error(fileStr, line, sourceStr + " - " + messageStr); break;
-        case LogCategory.Fatal: nativeLog.Fatal(fileStr, line, sourceStr + " - " + messageStr); break;
+        case Category.Trace: nativeLog.Trace(fileStr, line, sourceStr + " - " + messageStr); break;
+        case Category.Debug: nativeLog.Debug(fileStr, line, sourceStr + " - " + messageStr); break;
+        case Category.Info: nativeLog.Info(fileStr, line, sourceStr + " - " + messageStr); break;
+        case Category.Warning: nativeLog.Warning(fileStr, line, sourceStr + " - " + messageStr); break;
+        case Category.Error: nativeLog.Error(fileStr, line, sourceStr + " - " + messageStr); break;
+        case Category.Fatal: nativeLog.Fatal(fileStr, line, sourceStr + " - " + messageStr); break;
       }
     }
   }

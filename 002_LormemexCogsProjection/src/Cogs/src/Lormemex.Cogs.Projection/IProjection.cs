@@ -6,6 +6,22 @@ using Vector3D = Lormemex.Cogs.Math.Vector3d;
 namespace Lormemex.Cogs.Projection
 {
     /// <summary>
+    /// Projection between latitude/longitude (or a source system) and a destination coordinate system
+    /// </summary>
+    public interface IProjection
+    {
+        /// <summary>
+        /// Project coordinate to the destination system
+        /// </summary>
+        Vector3D Project(Vector3D coordinate);
+
+        /// <summary>
+        /// Unproject coordinate from the destination system
+        /// </summary>
+        Vector3D Unproject(Vector3D coordinate);
+    }
+
+    /// <summary>
     /// Extension methods for projection classes
     /// </summary>
     public static class IProjectionExtensions

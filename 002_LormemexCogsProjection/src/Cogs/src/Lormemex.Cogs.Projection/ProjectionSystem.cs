@@ -147,11 +147,11 @@ namespace Lormemex.Cogs.Projection
             ProjNet.CoordinateSystems.Transformations.CoordinateTransformationFactory ctfac = new ProjNet.CoordinateSystems.Transformations.CoordinateTransformationFactory();
             ProjNet.CoordinateSystems.CoordinateSystemFactory cfac = new ProjNet.CoordinateSystems.CoordinateSystemFactory();
 
-            GeoAPI.CoordinateSystems.IGeographicCoordinateSystem wgs84 = ProjNet.CoordinateSystems.GeographicCoordinateSystem.WGS84;
-            GeoAPI.CoordinateSystems.ICoordinateSystem local = cfac.CreateFromWkt(wkt);
+            ProjNet.CoordinateSystems.GeographicCoordinateSystem wgs84 = ProjNet.CoordinateSystems.GeographicCoordinateSystem.WGS84;
+            ProjNet.CoordinateSystems.CoordinateSystem local = cfac.CreateFromWkt(wkt);
 
-            GeoAPI.CoordinateSystems.Transformations.ICoordinateTransformation wgsToLocal = ctfac.CreateFromCoordinateSystems(wgs84, local);
-            GeoAPI.CoordinateSystems.Transformations.ICoordinateTransformation localToWgs = ctfac.CreateFromCoordinateSystems(local, wgs84);
+            ProjNet.CoordinateSystems.Transformations.ICoordinateTransformation wgsToLocal = ctfac.CreateFromCoordinateSystems(wgs84, local);
+            ProjNet.CoordinateSystems.Transformations.ICoordinateTransformation localToWgs = ctfac.CreateFromCoordinateSystems(local, wgs84);
 
             fromLatLong = position => {
                 var points = new double[] { position.X, position.Y };

@@ -1,0 +1,11 @@
+namespace Lormemex.Cogs.Animation
+{
+    public enum AnimationCurveType
+    {
+        Linear,
+        InOutQuad,
+        InOutCubic,
+        InOutElastic,
+        InOutBack,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Lormemex.Cogs.Projection
+{
+    public enum HemisphereType
+    {
+        North,
+        South
+    }
+}
