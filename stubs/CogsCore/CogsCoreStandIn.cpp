@@ -1,0 +1,900 @@
+// Stand-in for the native Cogs.Core engine (Cogs.Core.x64.Release.dll).
+//
+// Cogs.Core is a renderer and is not rebuilt here. This file exports the C entry points that the
+// Lormemex.Cogs C# API declares and keeps the engine's bookkeeping that the C# side relies on:
+// contexts and their variables, entities, names, parents and children, components, component-type
+// and field ids handed out by name, typed field values, transforms, input mappings, callbacks and
+// messages. It renders nothing: render() only delivers queued callbacks and messages.
+#include <algorithm>
+#include <cmath>
+#include <cstdint>
+#include <cstdio>
+#include <cstdlib>
+#include <cstring>
+#include <map>
+#include <memory>
+#include <set>
+#include <sstream>
+#include <string>
+#include <vector>
+
+#define EXPORT extern "C" __attribute__((visibility("default")))
+
+namespace {
+
+const size_t NoId = SIZE_MAX;
+const uint16_t NoField = UINT16_MAX;
+
+typedef void (*LoggerCallback)(const char* message, const char* source, int category);
+typedef void (*FileLineLoggerCallback)(const char* file, int line, const char* message, const char* source, int category);
+typedef void (*NeedsUpdateCallback)(void* data);
+typedef void (*ReadbackCallback)(void* context, const char* key, void* value, int size);
+typedef void (*HierarchyChangeCallback)(void* context, size_t entityId);
+typedef void (*MessageCallback)(int message, void* data);
+
+LoggerCallback loggerCallback = nullptr;
+FileLineLoggerCallback fileLineLoggerCallback = nullptr;
+
+enum Category { Trace, Debug, Info, Warning, Error, Fatal };
+
+void logMessage(Category category, const std::string& message)
+{
+    if (loggerCallback) loggerCallback(message.c_str(), "Cogs.Core", category);
+}
+
+// ---- Component types and fields, handed out by name ------------------------------------------
+
+struct ComponentType
+{
+    std::string name;
+    std::vector<std::string> fields;
+};
+
+std::vector<ComponentType>& componentTypes()
+{
+    static std::vector<ComponentType> types;
+    return types;
+}
+
+uint16_t typeId(const std::string& name)
+{
+    auto& types = componentTypes();
+    for (size_t i = 0; i < types.size(); ++i) {
+        if (types[i].name == name) return (uint16_t)i;
+    }
+    types.push_back({ name, {} });
+    return (uint16_t)(types.size() - 1);
+}
+
+uint16_t fieldId(uint16_t type, const std::string& name)
+{
+    auto& types = componentTypes();
+    if (type >= types.size()) return NoField;
+    auto& fields = types[type].fields;
+    for (size_t i = 0; i < fields.size(); ++i) {
+        if (fields[i] == name) return (uint16_t)i;
+    }
+    fields.push_back(name);
+    return (uint16_t)(fields.size() - 1);
+}
+
+// ---- Field values -------------------------------------------------------------------------------
+
+// Kind of setter that wrote a field; the asset writer uses it.
+enum FieldKind { KFloat, KDouble, KInt, KUInt, KInt64, KUInt64, KBool, KEntity, KVec2, KVec3, KVec4, KQuat, KMat4,
+                 KVec2d, KVec3d, KString, KMultiFloat, KMultiInt, KMultiUInt, KMultiVec2, KMultiVec3, KMultiVec4,
+                 KMultiEntity, KMultiString, KResource, KResourceArray };
+
+struct FieldValue
+{
+    FieldKind kind;
+    std::vector<uint8_t> bytes;
+    std::vector<std::string> strings;
+};
+
+struct Entity
+{
+    size_t id = NoId;
+    std::string name;
+    std::string templateName;
+    size_t parent = NoId;
+    std::vector<size_t> children;
+    std::vector<uint16_t> components;
+    std::map<uint32_t, FieldValue> fields;
+    std::vector<std::pair<uint16_t, MessageCallback>> messageCallbacks;
+};
+
+struct Mapping
+{
+    std::string name;
+    std::string device;
+    std::string input;
+    float scale;
+};
+
+struct Context
+{
+    int width = 0;
+    int height = 0;
+    std::map<std::string, std::string> variables;
+    std::map<size_t, Entity> entities;
+    NeedsUpdateCallback updateCallback = nullptr;
+    void* updateData = nullptr;
+    ReadbackCallback readbackCallback = nullptr;
+    HierarchyChangeCallback hierarchyCallback = nullptr;
+    std::vector<Mapping> actions;
+    std::vector<Mapping> axes;
+    std::set<std::string> pressed;
+    float wheel = 0;
+    float background[4] = { 0, 0, 0, 1 };
+    std::map<std::string, uint64_t> dynamicTypes;
+    std::map<std::string, int> messageIds;
+    std::vector<std::pair<size_t, int>> queuedMessages;
+    std::string licenseText = "Cogs.Core stand-in: no engine licence.";
+};
+
+size_t nextEntityId = 1;
+
+Context* ctx(void* context) { return static_cast<Context*>(context); }
+
+Entity* find(void* context, size_t id)
+{
+    if (!context) return nullptr;
+    auto it = ctx(context)->entities.find(id);
+    return it == ctx(context)->entities.end() ? nullptr : &it->second;
+}
+
+uint32_t key(uint16_t component, uint16_t field) { return ((uint32_t)component << 16) | field; }
+
+void setBytes(void* context, size_t entity, uint16_t component, uint16_t field, FieldKind kind, const void* data, size_t size)
+{
+    Entity* e = find(context, entity);
+    if (!e || field == NoField) return;
+    FieldValue& value = e->fields[key(component, field)];
+    value.kind = kind;
+    value.bytes.assign((const uint8_t*)data, (const uint8_t*)data + size);
+    value.strings.clear();
+}
+
+const FieldValue* getValue(void* context, size_t entity, uint16_t component, uint16_t field)
+{
+    Entity* e = find(context, entity);
+    if (!e) return nullptr;
+    auto it = e->fields.find(key(component, field));
+    return it == e->fields.end() ? nullptr : &it->second;
+}
+
+// The engine's defaults for fields that were never set; everything else reads as zero.
+bool defaultBytes(uint16_t component, uint16_t field, void* out, size_t size)
+{
+    static const float one3[3] = { 1, 1, 1 };
+    static const float identity[4] = { 0, 0, 0, 1 };
+    static const int32_t trueValue = 1;
+    static const int32_t defaultLayer = 1;
+    auto& types = componentTypes();
+    if (component >= types.size() || field >= types[component].fields.size()) return false;
+    const std::string& type = types[component].name;
+    const std::string& name = types[component].fields[field];
+    const void* src = nullptr;
+    size_t n = 0;
+    if (type == "TransformComponent" && name == "scale") { src = one3; n = sizeof(one3); }
+    else if (type == "TransformComponent" && name == "rotation") { src = identity; n = sizeof(identity); }
+    else if (type == "SceneComponent" && (name == "visible" || name == "pickable")) { src = &trueValue; n = 1; }
+    else if (type == "RenderComponent" && name == "layer") { src = &defaultLayer; n = sizeof(defaultLayer); }
+    if (!src) return false;
+    std::memcpy(out, src, std::min(n, size));
+    return true;
+}
+
+void getBytes(void* context, size_t entity, uint16_t component, uint16_t field, void* out, size_t size)
+{
+    std::memset(out, 0, size);
+    const FieldValue* value = getValue(context, entity, component, field);
+    if (value) {
+        std::memcpy(out, value->bytes.data(), std::min(size, value->bytes.size()));
+    } else {
+        defaultBytes(component, field, out, size);
+    }
+}
+
+template <typename T>
+T fieldOf(void* context, size_t entity, const char* component, const char* field)
+{
+    T value;
+    uint16_t type = typeId(component);
+    getBytes(context, entity, type, fieldId(type, field), &value, sizeof(T));
+    return value;
+}
+
+bool hasComponent(const Entity& e, const char* component)
+{
+    uint16_t type = typeId(component);
+    return std::find(e.components.begin(), e.components.end(), type) != e.components.end();
+}
+
+// ---- Matrices (column-major, as the C# Matrix4) ---------------------------------------------------
+
+struct Mat4 { float m[16]; };
+struct Vec3 { float x, y, z; };
+struct Vec3d { double x, y, z; };
+struct Quat { float x, y, z, w; };
+
+Mat4 identityMatrix()
+{
+    Mat4 r = {};
+    r.m[0] = r.m[5] = r.m[10] = r.m[15] = 1;
+    return r;
+}
+
+Mat4 multiply(const Mat4& a, const Mat4& b)
+{
+    Mat4 r = {};
+    for (int c = 0; c < 4; ++c)
+        for (int row = 0; row < 4; ++row)
+            for (int k = 0; k < 4; ++k)
+                r.m[c * 4 + row] += a.m[k * 4 + row] * b.m[c * 4 + k];
+    return r;
+}
+
+Mat4 inverse(const Mat4& a)
+{
+    // Gauss-Jordan elimination on [A | I].
+    double m[4][8];
+    for (int row = 0; row < 4; ++row)
+        for (int c = 0; c < 4; ++c) {
+            m[row][c] = a.m[c * 4 + row];
+            m[row][c + 4] = row == c ? 1 : 0;
+        }
+    for (int c = 0; c < 4; ++c) {
+        int pivot = c;
+        for (int row = c + 1; row < 4; ++row)
+            if (std::fabs(m[row][c]) > std::fabs(m[pivot][c])) pivot = row;
+        if (std::fabs(m[pivot][c]) < 1e-12) return identityMatrix();
+        for (int k = 0; k < 8; ++k) std::swap(m[c][k], m[pivot][k]);
+        double d = m[c][c];
+        for (int k = 0; k < 8; ++k) m[c][k] /= d;
+        for (int row = 0; row < 4; ++row) {
+            if (row == c) continue;
+            double f = m[row][c];
+            for (int k = 0; k < 8; ++k) m[row][k] -= f * m[c][k];
+        }
+    }
+    Mat4 r;
+    for (int row = 0; row < 4; ++row)
+        for (int c = 0; c < 4; ++c) r.m[c * 4 + row] = (float)m[row][c + 4];
+    return r;
+}
+
+Mat4 localTransform(void* context, size_t entity)
+{
+    Vec3 position = fieldOf<Vec3>(context, entity, "TransformComponent", "position");
+    Vec3d coordinates = fieldOf<Vec3d>(context, entity, "TransformComponent", "coordinates");
+    Quat q = fieldOf<Quat>(context, entity, "TransformComponent", "rotation");
+    Vec3 s = fieldOf<Vec3>(context, entity, "TransformComponent", "scale");
+    Mat4 r = identityMatrix();
+    float xx = q.x * q.x, yy = q.y * q.y, zz = q.z * q.z;
+    float xy = q.x * q.y, xz = q.x * q.z, yz = q.y * q.z, wx = q.w * q.x, wy = q.w * q.y, wz = q.w * q.z;
+    float rot[9] = { 1 - 2 * (yy + zz), 2 * (xy + wz), 2 * (xz - wy),
+                     2 * (xy - wz), 1 - 2 * (xx + zz), 2 * (yz + wx),
+                     2 * (xz + wy), 2 * (yz - wx), 1 - 2 * (xx + yy) };
+    float scale[3] = { s.x, s.y, s.z };
+    for (int c = 0; c < 3; ++c)
+        for (int row = 0; row < 3; ++row) r.m[c * 4 + row] = rot[c * 3 + row] * scale[c];
+    r.m[12] = (float)(position.x + coordinates.x);
+    r.m[13] = (float)(position.y + coordinates.y);
+    r.m[14] = (float)(position.z + coordinates.z);
+    return r;
+}
+
+Mat4 worldTransform(void* context, size_t entity)
+{
+    Entity* e = find(context, entity);
+    if (!e) return identityMatrix();
+    Mat4 local = localTransform(context, entity);
+    return e->parent == NoId ? local : multiply(worldTransform(context, e->parent), local);
+}
+
+// ---- Entities -----------------------------------------------------------------------------------
+
+void fireHierarchyChange(void* context, size_t entity)
+{
+    if (ctx(context)->hierarchyCallback) ctx(context)->hierarchyCallback(context, entity);
+}
+
+int messageId(void* context, const std::string& name)
+{
+    auto& ids = ctx(context)->messageIds;
+    auto it = ids.find(name);
+    if (it != ids.end()) return it->second;
+    int id = (int)ids.size();
+    ids[name] = id;
+    return id;
+}
+
+void deliver(void* context, size_t entity, int message, void* data)
+{
+    Entity* e = find(context, entity);
+    if (!e) return;
+    auto callbacks = e->messageCallbacks;
+    for (auto& cb : callbacks) cb.second(message, data);
+}
+
+void broadcast(void* context, int message, size_t data)
+{
+    std::vector<size_t> ids;
+    for (auto& e : ctx(context)->entities)
+        if (!e.second.messageCallbacks.empty()) ids.push_back(e.first);
+    for (size_t id : ids) deliver(context, id, message, (void*)data);
+}
+
+size_t newEntity(void* context, const std::string& templateName, const std::string& name = std::string())
+{
+    size_t id = nextEntityId++;
+    Entity& e = ctx(context)->entities[id];
+    e.id = id;
+    e.templateName = templateName;
+    e.name = name;
+    broadcast(context, messageId(context, "EntityCreated"), id);
+    return id;
+}
+
+void detach(void* context, size_t child)
+{
+    Entity* c = find(context, child);
+    if (!c || c->parent == NoId) return;
+    Entity* p = find(context, c->parent);
+    if (p) p->children.erase(std::remove(p->children.begin(), p->children.end(), child), p->children.end());
+    c->parent = NoId;
+}
+
+void removeEntity(void* context, size_t id)
+{
+    Entity* e = find(context, id);
+    if (!e) return;
+    std::vector<size_t> children = e->children;
+    for (size_t child : children) removeEntity(context, child);
+    detach(context, id);
+    e = find(context, id);
+    std::vector<std::pair<uint16_t, MessageCallback>> callbacks = e->messageCallbacks;
+    int cleanup = messageId(context, "Cleanup");
+    for (auto& cb : callbacks) cb.second(cleanup, nullptr);
+    ctx(context)->entities.erase(id);
+    broadcast(context, messageId(context, "EntityDestroyed"), id);
+}
+
+void addComponent(Entity& e, uint16_t type)
+{
+    if (std::find(e.components.begin(), e.components.end(), type) == e.components.end()) e.components.push_back(type);
+}
+
+size_t createDefault(void* context, const char* templateName, const char* name, std::vector<const char*> components)
+{
+    size_t id = newEntity(context, templateName, name);
+    for (const char* component : components) addComponent(ctx(context)->entities[id], typeId(component));
+    return id;
+}
+
+template <typename T>
+void setField(void* context, size_t entity, const char* component, const char* field, FieldKind kind, const T& value)
+{
+    uint16_t type = typeId(component);
+    setBytes(context, entity, type, fieldId(type, field), kind, &value, sizeof(T));
+}
+
+void createDefaults(void* context)
+{
+    for (const char* name : { "DirectionalLight", "HeadLight", "FillLight" }) {
+        size_t light = createDefault(context, "Light", name, { "TransformComponent", "SceneComponent", "LightComponent" });
+        setField(context, light, "LightComponent", "enabled", KBool, true);
+        setField(context, light, "LightComponent", "intensity", KFloat, 1.0f);
+        float white[4] = { 1, 1, 1, 1 };
+        setField(context, light, "LightComponent", "lightColor", KVec4, white);
+    }
+    createDefault(context, "Fog", "Fog", { "TransformComponent", "SceneComponent", "FogComponent" });
+    size_t camera = createDefault(context, "Camera", "Camera", { "TransformComponent", "SceneComponent", "CameraComponent" });
+    setField(context, camera, "CameraComponent", "fieldOfView", KFloat, (float)(M_PI / 4));
+    setField(context, camera, "CameraComponent", "nearDistance", KFloat, 0.1f);
+    setField(context, camera, "CameraComponent", "farDistance", KFloat, 10000.0f);
+    setField(context, camera, "CameraComponent", "orthoHeight", KFloat, 2.0f);
+}
+
+// Key names in the order of the engine's key codes (Lormemex.Cogs.Key).
+const char* keyNames[] = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S",
+    "T", "U", "V", "W", "X", "Y", "Z", "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine",
+    "Left", "Right", "Up", "Down", "Shift", "LeftShift", "RightShift", "Control", "LeftControl", "RightControl", "Alt",
+    "LeftAlt", "RightAlt", "CapsLock", "Tab", "Escape", "Enter", "Space", "Insert", "Delete", "Backspace", "Home", "End",
+    "PageUp", "PageDown", "F1", "F2", "F3", "F4", "F5", "F6", "F7", "F8", "F9", "F10", "F11", "F12" };
+
+const char* buttonNames[] = { "None", "LeftButton", "MiddleButton", "RightButton" };
+
+std::string keyName(uint32_t key)
+{
+    return key < sizeof(keyNames) / sizeof(keyNames[0]) ? keyNames[key] : std::string();
+}
+
+std::string buttonName(uint32_t button)
+{
+    return button < sizeof(buttonNames) / sizeof(buttonNames[0]) ? buttonNames[button] : std::string();
+}
+
+float axisValue(Context* c, const std::string& name)
+{
+    float value = 0;
+    for (auto& m : c->axes) {
+        if (m.name != name) continue;
+        if (m.device == "Mouse" && m.input == "Wheel") value += m.scale * c->wheel;
+        else if (c->pressed.count(m.device + "." + m.input)) value += m.scale;
+    }
+    return value;
+}
+
+std::string toText(double value)
+{
+    std::ostringstream s;
+    s.precision(17);
+    s << value;
+    return s.str();
+}
+
+} // namespace
+
+// ---- Static and context -------------------------------------------------------------------------
+
+EXPORT size_t getNoInternalIdValue() { return NoId; }
+
+EXPORT void initializeStatic() {}
+
+EXPORT void setLoggerCallback(LoggerCallback cb) { loggerCallback = cb; }
+
+EXPORT void setFileLineLoggerCallback(FileLineLoggerCallback cb) { fileLineLoggerCallback = cb; }
+
+EXPORT void setupContext(void* context) { createDefaults(context); }
+
+EXPORT void* initializeContext(void* /*handle*/, int width, int height, const char** variables, int count)
+{
+    Context* c = new Context();
+    c->width = width;
+    c->height = height;
+    for (int i = 0; i + 1 < count; i += 2) c->variables[variables[i]] = variables[i + 1];
+    createDefaults(c);
+    return c;
+}
+
+EXPORT void initializeWindow(void* context, const int* rect, const float* /*scale*/)
+{
+    if (context && rect) { ctx(context)->width = rect[2]; ctx(context)->height = rect[3]; }
+}
+
+EXPORT void updateWindow(void* context, const int* rect, const float* scale) { initializeWindow(context, rect, scale); }
+
+EXPORT void destroyContext(void* context) { delete ctx(context); }
+
+EXPORT void clearContext(void* context)
+{
+    ctx(context)->entities.clear();
+}
+
+EXPORT void* getSharedSurface(void*) { return nullptr; }
+
+EXPORT const char* getLicenseText(void* context) { return ctx(context)->licenseText.c_str(); }
+
+EXPORT bool loadExtensionModule(const char* name)
+{
+    logMessage(Error, std::string("Extension module not available in the stand-in: ") + name);
+    return false;
+}
+
+EXPORT bool checkExtension(const char*) { return false; }
+
+EXPORT void* getExtensionSymbol(const char*, const char*) { return nullptr; }
+
+EXPORT void setUpdateCallback(void* context, NeedsUpdateCallback cb, void* data)
+{
+    ctx(context)->updateCallback = cb;
+    ctx(context)->updateData = data;
+}
+
+EXPORT int setReadbackCallback(void* context, ReadbackCallback cb)
+{
+    ctx(context)->readbackCallback = cb;
+    return 0;
+}
+
+EXPORT void setHierarchyChangeCallback(void* context, HierarchyChangeCallback cb) { ctx(context)->hierarchyCallback = cb; }
+
+// ---- Variables (stored as text) -----------------------------------------------------------------
+
+EXPORT void setVariable(void* context, const char* name, const char* value) { ctx(context)->variables[name] = value ? value : ""; }
+EXPORT void setBoolVariable(void* context, const char* name, int32_t value) { ctx(context)->variables[name] = value ? "true" : "false"; }
+EXPORT void setIntVariable(void* context, const char* name, int value) { ctx(context)->variables[name] = std::to_string(value); }
+EXPORT void setFloatVariable(void* context, const char* name, float value) { ctx(context)->variables[name] = toText(value); }
+EXPORT void setDoubleVariable(void* context, const char* name, double value) { ctx(context)->variables[name] = toText(value); }
+
+EXPORT const char* getVariable(void* context, const char* name)
+{
+    auto& vars = ctx(context)->variables;
+    auto it = vars.find(name);
+    return it == vars.end() ? "" : it->second.c_str();
+}
+
+EXPORT int32_t getBoolVariable(void* context, const char* name)
+{
+    std::string v = getVariable(context, name);
+    return v == "true" || v == "1";
+}
+
+EXPORT int getIntVariable(void* context, const char* name) { return std::atoi(getVariable(context, name)); }
+EXPORT float getFloatVariable(void* context, const char* name) { return std::strtof(getVariable(context, name), nullptr); }
+EXPORT double getDoubleVariable(void* context, const char* name) { return std::strtod(getVariable(context, name), nullptr); }
+
+// ---- Entities -----------------------------------------------------------------------------------
+
+EXPORT size_t createEntity(void* context, const char* entityType)
+{
+    if (!context) return NoId;
+    return newEntity(context, entityType ? entityType : "");
+}
+
+EXPORT void destroyEntity(void* context, size_t id) { removeEntity(context, id); }
+
+EXPORT void addChildEntity(void* context, size_t parentId, size_t childId)
+{
+    Entity* p = find(context, parentId);
+    Entity* c = find(context, childId);
+    if (!p || !c || parentId == childId) return;
+    detach(context, childId);
+    p->children.push_back(childId);
+    c->parent = parentId;
+}
+
+EXPORT void removeChildEntity(void* context, size_t parentId, size_t childId)
+{
+    Entity* c = find(context, childId);
+    if (c && c->parent == parentId) detach(context, childId);
+}
+
+EXPORT void addComponent(void* context, size_t id, uint16_t component)
+{
+    Entity* e = find(context, id);
+    if (!e) return;
+    bool added = std::find(e->components.begin(), e->components.end(), component) == e->components.end();
+    addComponent(*e, component);
+    auto& types = componentTypes();
+    if (added && component < types.size() && ctx(context)->dynamicTypes.count(types[component].name)) {
+        ctx(context)->queuedMessages.push_back({ id, messageId(context, "Initialize") });
+    }
+}
+
+EXPORT void removeComponent(void* context, size_t id, uint16_t component)
+{
+    Entity* e = find(context, id);
+    if (!e) return;
+    e->components.erase(std::remove(e->components.begin(), e->components.end(), component), e->components.end());
+    int cleanup = messageId(context, "Cleanup");
+    auto callbacks = e->messageCallbacks;
+    for (auto& cb : callbacks)
+        if (cb.first == component) cb.second(cleanup, nullptr);
+    e->messageCallbacks.erase(std::remove_if(e->messageCallbacks.begin(), e->messageCallbacks.end(),
+        [&](const std::pair<uint16_t, MessageCallback>& cb) { return cb.first == component; }), e->messageCallbacks.end());
+}
+
+EXPORT size_t getEntityId(void* context, const char* name)
+{
+    if (!context || !name) return NoId;
+    for (auto& e : ctx(context)->entities)
+        if (e.second.name == name) return e.first;
+    return NoId;
+}
+
+EXPORT const char* getEntityTemplate(void* context, size_t id)
+{
+    Entity* e = find(context, id);
+    return e ? e->templateName.c_str() : nullptr;
+}
+
+EXPORT void setEntityName(void* context, size_t id, const char* name)
+{
+    Entity* e = find(context, id);
+    if (e) e->name = name ? name : "";
+}
+
+EXPORT const char* getEntityName(void* context, size_t id)
+{
+    Entity* e = find(context, id);
+    return e ? e->name.c_str() : nullptr;
+}
+
+EXPORT size_t getEntityParent(void* context, size_t id)
+{
+    Entity* e = find(context, id);
+    return e ? e->parent : NoId;
+}
+
+EXPORT int getChildren(void* context, size_t id, size_t* ids, int count)
+{
+    Entity* e = find(context, id);
+    if (!e) return 0;
+    for (int i = 0; ids && i < count && i < (int)e->children.size(); ++i) ids[i] = e->children[i];
+    return (int)e->children.size();
+}
+
+EXPORT int getComponents(void* context, size_t id, uint16_t* ids)
+{
+    Entity* e = find(context, id);
+    if (!e) return 0;
+    int n = (int)std::min<size_t>(e->components.size(), 256);
+    for (int i = 0; i < n; ++i) ids[i] = e->components[i];
+    return n;
+}
+
+// ---- Component types and fields -----------------------------------------------------------------
+
+EXPORT uint16_t getComponentTypeId(const char* name) { return typeId(name); }
+
+EXPORT uint16_t getFieldId(uint16_t component, const char* name) { return fieldId(component, name); }
+
+#define SCALAR_FIELD(Name, Type, Kind)                                                                   \
+    EXPORT void set##Name##Field(void* c, size_t e, uint16_t comp, uint16_t f, Type value)            \
+    { setBytes(c, e, comp, f, Kind, &value, sizeof(Type)); }                                           \
+    EXPORT Type get##Name##Field(void* c, size_t e, uint16_t comp, uint16_t f)                         \
+    { Type value; getBytes(c, e, comp, f, &value, sizeof(Type)); return value; }
+
+#define STRUCT_FIELD(Name, Floats, Type, Kind)                                                          \
+    EXPORT void set##Name##Field(void* c, size_t e, uint16_t comp, uint16_t f, const Type* value)     \
+    { setBytes(c, e, comp, f, Kind, value, sizeof(Type) * Floats); }                                   \
+    EXPORT void get##Name##Field(void* c, size_t e, uint16_t comp, uint16_t f, Type* value)           \
+    { getBytes(c, e, comp, f, value, sizeof(Type) * Floats); }
+
+#define MULTI_FIELD(Name, Type, Size, Kind)                                                              \
+    EXPORT void setMulti##Name##Field(void* c, size_t e, uint16_t comp, uint16_t f, const Type* values, int count) \
+    { setBytes(c, e, comp, f, Kind, values, (size_t)count * Size); }                                    \
+    EXPORT int getMulti##Name##Field(void* c, size_t e, uint16_t comp, uint16_t f, Type* values, int capacity) \
+    {                                                                                                     \
+        const FieldValue* v = getValue(c, e, comp, f);                                                   \
+        int count = v ? (int)(v->bytes.size() / Size) : 0;                                                \
+        if (values && v) std::memcpy(values, v->bytes.data(), (size_t)std::min(count, capacity) * Size);        \
+        return count;                                                                                     \
+    }
+
+SCALAR_FIELD(Float, float, KFloat)
+SCALAR_FIELD(Double, double, KDouble)
+SCALAR_FIELD(Integer, int32_t, KInt)
+SCALAR_FIELD(UInteger, uint32_t, KUInt)
+SCALAR_FIELD(Int64, int64_t, KInt64)
+SCALAR_FIELD(UInt64, uint64_t, KUInt64)
+SCALAR_FIELD(Bool, bool, KBool)
+SCALAR_FIELD(Entity, size_t, KEntity)
+STRUCT_FIELD(Vector2, 2, float, KVec2)
+STRUCT_FIELD(Vector3, 3, float, KVec3)
+STRUCT_FIELD(Vector4, 4, float, KVec4)
+STRUCT_FIELD(Quaternion, 4, float, KQuat)
+STRUCT_FIELD(Matrix, 16, float, KMat4)
+STRUCT_FIELD(Vector2d, 2, double, KVec2d)
+STRUCT_FIELD(Vector3d, 3, double, KVec3d)
+MULTI_FIELD(Float, float, 4, KMultiFloat)
+MULTI_FIELD(Integer, int32_t, 4, KMultiInt)
+MULTI_FIELD(UInteger, uint32_t, 4, KMultiUInt)
+MULTI_FIELD(Vector2, float, 8, KMultiVec2)
+MULTI_FIELD(Vector3, float, 12, KMultiVec3)
+MULTI_FIELD(Vector4, float, 16, KMultiVec4)
+MULTI_FIELD(Entity, size_t, sizeof(size_t), KMultiEntity)
+
+EXPORT void setStringField(void* c, size_t e, uint16_t comp, uint16_t f, const char* value)
+{
+    setBytes(c, e, comp, f, KString, nullptr, 0);
+    Entity* entity = find(c, e);
+    if (entity && f != NoField) entity->fields[key(comp, f)].strings = { value ? value : "" };
+}
+
+EXPORT const char* getStringField(void* c, size_t e, uint16_t comp, uint16_t f)
+{
+    const FieldValue* v = getValue(c, e, comp, f);
+    return v && !v->strings.empty() ? v->strings[0].c_str() : "";
+}
+
+EXPORT void setMultiStringField(void* c, size_t e, uint16_t comp, uint16_t f, const char** values, int count)
+{
+    setBytes(c, e, comp, f, KMultiString, nullptr, 0);
+    Entity* entity = find(c, e);
+    if (!entity || f == NoField) return;
+    auto& strings = entity->fields[key(comp, f)].strings;
+    for (int i = 0; i < count; ++i) strings.push_back(values[i] ? values[i] : "");
+}
+
+EXPORT int getMultiStringField(void* c, size_t e, uint16_t comp, uint16_t f, const char** values, int capacity)
+{
+    const FieldValue* v = getValue(c, e, comp, f);
+    int count = v ? (int)v->strings.size() : 0;
+    for (int i = 0; values && i < count && i < capacity; ++i) values[i] = v->strings[i].c_str();
+    return count;
+}
+
+#define RESOURCE_FIELD(Name)                                                                             \
+    EXPORT void set##Name##Field(void* c, size_t e, uint16_t comp, uint16_t f, int32_t id)            \
+    { setBytes(c, e, comp, f, KResource, &id, sizeof(id)); }
+
+RESOURCE_FIELD(Texture)
+RESOURCE_FIELD(Asset)
+RESOURCE_FIELD(Model)
+RESOURCE_FIELD(Buffer)
+RESOURCE_FIELD(Mesh)
+RESOURCE_FIELD(MaterialInstance)
+
+EXPORT int32_t getResourceField(void* c, size_t e, uint16_t comp, uint16_t f)
+{
+    const FieldValue* v = getValue(c, e, comp, f);
+    int32_t id = -1;
+    if (v && v->bytes.size() >= sizeof(id)) std::memcpy(&id, v->bytes.data(), sizeof(id));
+    return id;
+}
+
+EXPORT void setMaterialInstanceArrayField(void* c, size_t e, uint16_t comp, uint16_t f, int32_t id, int index)
+{
+    Entity* entity = find(c, e);
+    if (!entity || f == NoField || index < 0 || index >= 16) return;
+    FieldValue& v = entity->fields[key(comp, f)];
+    if (v.kind != KResourceArray || v.bytes.size() != 16 * sizeof(int32_t)) {
+        std::vector<int32_t> none(16, -1);
+        v.kind = KResourceArray;
+        v.bytes.assign((uint8_t*)none.data(), (uint8_t*)(none.data() + 16));
+    }
+    std::memcpy(v.bytes.data() + index * sizeof(int32_t), &id, sizeof(id));
+}
+
+EXPORT int32_t getMaterialInstanceArrayField(void* c, size_t e, uint16_t comp, uint16_t f, int index)
+{
+    const FieldValue* v = getValue(c, e, comp, f);
+    int32_t id = -1;
+    if (v && index >= 0 && (size_t)(index + 1) * sizeof(id) <= v->bytes.size()) std::memcpy(&id, v->bytes.data() + index * sizeof(id), sizeof(id));
+    return id;
+}
+
+// ---- Transforms and visibility ------------------------------------------------------------------
+
+EXPORT void getLocalTransform(void* context, size_t id, Mat4* value) { *value = localTransform(context, id); }
+
+EXPORT void getWorldTransform(void* context, size_t id, Mat4* value) { *value = worldTransform(context, id); }
+
+EXPORT void getViewMatrix(void* context, size_t id, Mat4* value) { *value = inverse(worldTransform(context, id)); }
+
+EXPORT void getProjectionMatrix(void* context, size_t id, Mat4* value)
+{
+    Context* c = ctx(context);
+    float aspect = c->height > 0 ? (float)c->width / c->height : 1.0f;
+    float n = fieldOf<float>(context, id, "CameraComponent", "nearDistance");
+    float f = fieldOf<float>(context, id, "CameraComponent", "farDistance");
+    Mat4 r = {};
+    if (fieldOf<int32_t>(context, id, "CameraComponent", "projectionMode") == 1) {
+        float h = fieldOf<float>(context, id, "CameraComponent", "orthoHeight");
+        r.m[0] = 2 / (h * aspect);
+        r.m[5] = 2 / h;
+        r.m[10] = -2 / (f - n);
+        r.m[14] = -(f + n) / (f - n);
+        r.m[15] = 1;
+    } else {
+        float t = 1 / std::tan(fieldOf<float>(context, id, "CameraComponent", "fieldOfView") / 2);
+        r.m[0] = t / aspect;
+        r.m[5] = t;
+        r.m[10] = -(f + n) / (f - n);
+        r.m[11] = -1;
+        r.m[14] = -2 * f * n / (f - n);
+    }
+    *value = r;
+}
+
+EXPORT bool getVisibility(void* context, size_t id, int mask)
+{
+    for (size_t current = id; current != NoId;) {
+        Entity* e = find(context, current);
+        if (!e) return false;
+        if (!fieldOf<bool>(context, current, "SceneComponent", "visible")) return false;
+        current = e->parent;
+    }
+    return (fieldOf<int32_t>(context, id, "RenderComponent", "layer") & mask) != 0;
+}
+
+// ---- Messages and dynamic components ------------------------------------------------------------
+
+EXPORT void registerDynamicType(void* context, const char* name, uint64_t messageMask)
+{
+    typeId(name);
+    ctx(context)->dynamicTypes[name] = messageMask;
+}
+
+EXPORT void registerMessageCallback(void* context, size_t id, uint16_t component, MessageCallback cb)
+{
+    Entity* e = find(context, id);
+    if (e) e->messageCallbacks.push_back({ component, cb });
+}
+
+EXPORT int getMessageId(void* context, const char* name) { return messageId(context, name); }
+
+EXPORT void sendMessage(void* context, size_t id, const char* message, void* arg)
+{
+    deliver(context, id, messageId(context, message), arg);
+}
+
+// ---- Input ----------------------------------------------------------------------------------------
+
+EXPORT void addInputActionMapping(void* context, const char* name, const char* device, const char* action)
+{
+    ctx(context)->actions.push_back({ name, device, action, 1 });
+}
+
+EXPORT void addInputAxisMapping(void* context, const char* name, const char* device, const char* axis, float scale)
+{
+    ctx(context)->axes.push_back({ name, device, axis, scale });
+}
+
+EXPORT bool getInputAction(void* context, const char* name)
+{
+    Context* c = ctx(context);
+    for (auto& m : c->actions)
+        if (m.name == name && c->pressed.count(m.device + "." + m.input)) return true;
+    return false;
+}
+
+EXPORT float getInputAxis(void* context, const char* name) { return axisValue(ctx(context), name); }
+
+EXPORT float inputTriggerPointerPress(void* context, size_t, uint32_t, size_t, uint32_t button, int, int, double)
+{
+    ctx(context)->pressed.insert("Mouse." + buttonName(button));
+    return 0;
+}
+
+EXPORT float inputTriggerPointerRelease(void* context, size_t, uint32_t, size_t, uint32_t button, int, int, double)
+{
+    ctx(context)->pressed.erase("Mouse." + buttonName(button));
+    return 0;
+}
+
+EXPORT float inputTriggerPointerMove(void*, size_t, uint32_t, size_t, int, int, double) { return 0; }
+
+EXPORT float inputTriggerMouseWheel(void* context, size_t, int delta, double)
+{
+    ctx(context)->wheel += (float)delta;
+    return 0;
+}
+
+EXPORT float inputTriggerKeyDown(void* context, size_t, uint32_t key, double)
+{
+    ctx(context)->pressed.insert("Keyboard." + keyName(key));
+    return 0;
+}
+
+EXPORT float inputTriggerKeyUp(void* context, size_t, uint32_t key, double)
+{
+    ctx(context)->pressed.erase("Keyboard." + keyName(key));
+    return 0;
+}
+
+EXPORT float inputTriggerKeyChar(void*, size_t, const char*, double) { return 0; }
+
+// ---- Render ----------------------------------------------------------------------------------------
+
+EXPORT void resize(void* context, int width, int height)
+{
+    ctx(context)->width = width;
+    ctx(context)->height = height;
+}
+
+EXPORT void setBackgroundColor(void* context, const float* color) { std::memcpy(ctx(context)->background, color, sizeof(float) * 4); }
+
+EXPORT bool render(void* context)
+{
+    Context* c = ctx(context);
+    auto queued = c->queuedMessages;
+    c->queuedMessages.clear();
+    for (auto& m : queued) deliver(context, m.first, m.second, nullptr);
+    broadcast(context, messageId(context, "Update"), 0);
+    broadcast(context, messageId(context, "PostUpdate"), 0);
+    c->wheel = 0;
+    return false;
+}
+
+// ---- Debug ------------------------------------------------------------------------------------------
+
+EXPORT void enableExecutionChecks(void*, bool) {}
+EXPORT void setMiniDumpPath(void*, const char*) {}
+EXPORT void setMiniDumpName(void*, const char*) {}
+EXPORT void triggerAccessViolation(void*) { logMessage(Error, "triggerAccessViolation is not carried out by the stand-in."); }
