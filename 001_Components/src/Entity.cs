@@ -103,7 +103,7 @@ namespace Lormemex.Cogs
 		#region Public methods
 
 		public T GetComponent<T>()
-			where T:Components.Component
+			where T:Component
 		{
 			for (var index = 0; index < components.Count; index++)
 			{

@@ -353,6 +353,8 @@ namespace Lormemex.Cogs.Runtime
             scene = new CogsScene(Context, this);
             settings = new CogsSettings(Context, this);
             environment = new CogsEnvironment(this);
+
+            OnInitialized(EventArgs.Empty);
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace Lormemex.Cogs
 
         void LoadTexture(Texture handle, string fileName, TextureLoadFlags flags = TextureLoadFlags.None);
 
-        Asset LoadAsset(string fileName, AssetLoadFlags flags = AssetLoadFlags.None);
+        Resources.Asset LoadAsset(string fileName, AssetLoadFlags flags = AssetLoadFlags.None);
 
         Model LoadModel(string fileName, ModelLoadFlags flags = ModelLoadFlags.None);
 

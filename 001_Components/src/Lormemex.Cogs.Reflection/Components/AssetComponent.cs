@@ -50,7 +50,7 @@ namespace Lormemex.Cogs.Components
         /// <summary>
         /// The asset
         /// </summary>
-        private Asset asset;
+        private Resources.Asset asset;
 
         /// <summary>
         /// The flags
@@ -93,7 +93,7 @@ namespace Lormemex.Cogs.Components
         /// <value>
         /// The asset.
         /// </value>
-        public Asset Asset
+        public Resources.Asset Asset
         {
             get { return runtime.GetField ( container, extensionId, componentId, assetId, ref asset ); }
             set { runtime.SetField ( container, extensionId, componentId, assetId, ref asset, value ); }

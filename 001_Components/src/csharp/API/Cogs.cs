@@ -5,8 +5,6 @@ using System.Runtime.CompilerServices;
 using Lormemex.Cogs.Interop;
 using Lormemex.Cogs.Math;
 using Lormemex.Cogs.Components;
-using Lormemex.Cogs.Entities;
-using Lormemex.Cogs.Asset;
 
 namespace Lormemex.Cogs.Components
 {

@@ -224,7 +224,7 @@ namespace Lormemex.Cogs.Runtime
       set
       {
         ambientLightColor = value.ToColor();
-        var color = value.ToFloatArray();
+        var color = ambientLightColor.ToFloatArray();
         var colorString = string.Format(CultureInfo.InvariantCulture.NumberFormat, "{{{0}, {1}, {2}}}", color[0], color[1], color[2]);
         Interop.Bridge.SetVariable(runtime.Context, "renderer.ambientLightColor", colorString);
       }

@@ -1,0 +1,9 @@
+namespace Lormemex.Cogs.Resources
+{
+    /// <summary>
+    /// A material held by the engine.
+    /// </summary>
+    public class Material : MaterialHandle
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lormemex.Cogs.Resources
+{
+    /// <summary>
+    /// A mesh held by the engine.
+    /// </summary>
+    public class Mesh : MeshHandle
+    {
+    }
+}
