@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Lormemex.Cogs;
 using Lormemex.Cogs.Components;
 using Lormemex.Cogs.Interaction;
@@ -62,6 +63,12 @@ namespace Lormemex.Cogs.Example
             runtime.Input.InputTriggerKeyDown(Key.W, 0);
             Console.WriteLine($"MoveForward while W is down: {runtime.Input.GetAxisValue("MoveForward")}");
             runtime.Input.InputTriggerKeyUp(Key.W, 1);
+
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "lormemex-example.asset");
+            runtime.WriteAsset(file, group);
+            var copy = scene.CreateEntity<Group>("Copy");
+            runtime.LoadAsset(file, copy);
+            Console.WriteLine($"Loaded back from {file}: {string.Join(", ", copy.SceneComponent.AllChildren().Select(e => $"{e.Name} ({e.GetType().Name})"))}");
 
             runtime.Render();
             Console.WriteLine($"Rendered; the scene holds {scene.Count} entities.");

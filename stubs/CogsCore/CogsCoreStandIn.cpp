@@ -15,6 +15,8 @@
 #include <memory>
 #include <set>
 #include <sstream>
+#include <stdexcept>
+#include <cctype>
 #include <string>
 #include <vector>
 
@@ -112,6 +114,17 @@ struct Mapping
     float scale;
 };
 
+struct Resource
+{
+    std::string kind;
+    std::string path;
+    std::vector<uint8_t> bytes;
+    int width = 0;
+    int height = 0;
+    int format = 0;
+    int material = -1;
+};
+
 struct Context
 {
     int width = 0;
@@ -131,6 +144,11 @@ struct Context
     std::map<std::string, int> messageIds;
     std::vector<std::pair<size_t, int>> queuedMessages;
     std::string licenseText = "Cogs.Core stand-in: no engine licence.";
+    std::map<int, Resource> resources;
+    int nextResourceId = 1;
+    std::vector<std::string> searchPaths;
+    std::map<std::string, std::string> registered;
+    std::set<size_t> defaults;
 };
 
 size_t nextEntityId = 1;
@@ -370,6 +388,7 @@ void addComponent(Entity& e, uint16_t type)
 size_t createDefault(void* context, const char* templateName, const char* name, std::vector<const char*> components)
 {
     size_t id = newEntity(context, templateName, name);
+    ctx(context)->defaults.insert(id);
     for (const char* component : components) addComponent(ctx(context)->entities[id], typeId(component));
     return id;
 }
@@ -436,6 +455,317 @@ std::string toText(double value)
     return s.str();
 }
 
+// ---- Resources and assets ---------------------------------------------------------------------------
+
+bool readResource(Context* c, const std::string& path, std::string& contents)
+{
+    auto registered = c->registered.find(path);
+    if (registered != c->registered.end()) {
+        contents = registered->second;
+        return true;
+    }
+    std::vector<std::string> candidates = { path };
+    if (path.find('/') == std::string::npos && path.find('\\') == std::string::npos)
+        for (auto& dir : c->searchPaths) candidates.push_back(dir + "/" + path);
+    for (auto& candidate : candidates) {
+        FILE* file = std::fopen(candidate.c_str(), "rb");
+        if (!file) continue;
+        contents.clear();
+        char buffer[4096];
+        size_t n;
+        while ((n = std::fread(buffer, 1, sizeof(buffer), file)) > 0) contents.append(buffer, n);
+        std::fclose(file);
+        return true;
+    }
+    logMessage(Error, "Could not find resource file: " + path);
+    return false;
+}
+
+int storeResource(Context* c, int id, Resource resource)
+{
+    if (id < 0) id = c->nextResourceId++;
+    c->resources[id] = std::move(resource);
+    return id;
+}
+
+int bytesPerPixel(int format)
+{
+    static const int sizes[] = { 0, 1, 2, 3, 4, 4, 16 };
+    return format >= 0 && format < 7 ? sizes[format] : 0;
+}
+
+// Element type that the asset format writes for each field kind; 0 marks kinds that are not written.
+char elementType(FieldKind kind)
+{
+    switch (kind) {
+    case KFloat: case KVec2: case KVec3: case KVec4: case KQuat: case KMat4:
+    case KMultiFloat: case KMultiVec2: case KMultiVec3: case KMultiVec4: return 'f';
+    case KDouble: case KVec2d: case KVec3d: return 'd';
+    case KInt: case KMultiInt: return 'i';
+    case KUInt: case KMultiUInt: return 'u';
+    case KInt64: return 'l';
+    case KUInt64: return 'L';
+    case KBool: return 'b';
+    case KString: case KMultiString: return 's';
+    default: return 0;
+    }
+}
+
+size_t elementSize(char type)
+{
+    switch (type) {
+    case 'f': case 'i': case 'u': return 4;
+    case 'd': case 'l': case 'L': return 8;
+    case 'b': return 1;
+    default: return 0;
+    }
+}
+
+std::string quote(const std::string& text)
+{
+    std::string out = "\"";
+    for (char ch : text) {
+        if (ch == '"' || ch == '\\') out += '\\';
+        if (ch == '\n') { out += "\\n"; continue; }
+        out += ch;
+    }
+    return out + "\"";
+}
+
+void writeEntity(Context* c, size_t id, std::ostringstream& out)
+{
+    Entity& e = c->entities[id];
+    auto& types = componentTypes();
+    out << "{\"template\":" << quote(e.templateName) << ",\"name\":" << quote(e.name) << ",\"components\":[";
+    for (size_t i = 0; i < e.components.size(); ++i) out << (i ? "," : "") << quote(types[e.components[i]].name);
+    out << "],\"fields\":{";
+    bool first = true;
+    for (auto& field : e.fields) {
+        uint16_t type = field.first >> 16, index = field.first & 0xffff;
+        char element = elementType(field.second.kind);
+        if (!element || type >= types.size() || index >= types[type].fields.size()) continue;
+        out << (first ? "" : ",") << quote(types[type].name + "." + types[type].fields[index]) << ":{\"kind\":" << field.second.kind << ",\"values\":[";
+        first = false;
+        if (element == 's') {
+            for (size_t i = 0; i < field.second.strings.size(); ++i) out << (i ? "," : "") << quote(field.second.strings[i]);
+        } else {
+            const uint8_t* data = field.second.bytes.data();
+            size_t size = elementSize(element);
+            for (size_t i = 0; i * size < field.second.bytes.size(); ++i) {
+                const uint8_t* p = data + i * size;
+                out << (i ? "," : "");
+                switch (element) {
+                case 'f': { float v; std::memcpy(&v, p, 4); out << toText(v); break; }
+                case 'd': { double v; std::memcpy(&v, p, 8); out << toText(v); break; }
+                case 'i': { int32_t v; std::memcpy(&v, p, 4); out << v; break; }
+                case 'u': { uint32_t v; std::memcpy(&v, p, 4); out << v; break; }
+                case 'l': { int64_t v; std::memcpy(&v, p, 8); out << v; break; }
+                case 'L': { uint64_t v; std::memcpy(&v, p, 8); out << v; break; }
+                case 'b': out << (*p ? 1 : 0); break;
+                }
+            }
+        }
+        out << "]}";
+    }
+    out << "},\"children\":[";
+    for (size_t i = 0; i < e.children.size(); ++i) {
+        if (i) out << ",";
+        writeEntity(c, e.children[i], out);
+    }
+    out << "]}";
+}
+
+std::string writeTree(Context* c, size_t root)
+{
+    std::ostringstream out;
+    out << "{\"entities\":[";
+    bool first = true;
+    for (auto& e : c->entities) {
+        bool wanted = root == NoId ? e.second.parent == NoId && !c->defaults.count(e.first) : e.first == root;
+        if (!wanted) continue;
+        if (!first) out << ",";
+        first = false;
+        writeEntity(c, e.first, out);
+    }
+    out << "]}\n";
+    return out.str();
+}
+
+struct Json
+{
+    char type = 0; // 'n'umber, 's'tring, 'a'rray, 'o'bject, 'b'oolean, 'z' null
+    double number = 0;
+    std::string text;
+    std::vector<Json> items;
+    std::vector<std::pair<std::string, Json>> members;
+
+    const Json* get(const std::string& name) const
+    {
+        for (auto& m : members) if (m.first == name) return &m.second;
+        return nullptr;
+    }
+};
+
+struct JsonParser
+{
+    const std::string& s;
+    size_t i = 0;
+
+    void fail() { throw std::runtime_error("malformed asset at offset " + std::to_string(i)); }
+    void space() { while (i < s.size() && std::isspace((unsigned char)s[i])) ++i; }
+    void expect(char ch) { space(); if (i >= s.size() || s[i] != ch) fail(); ++i; }
+
+    std::string string()
+    {
+        expect('"');
+        std::string out;
+        while (i < s.size() && s[i] != '"') {
+            if (s[i] == '\\') {
+                if (++i >= s.size()) fail();
+                out += s[i] == 'n' ? '\n' : s[i];
+            } else {
+                out += s[i];
+            }
+            ++i;
+        }
+        expect('"');
+        return out;
+    }
+
+    Json value()
+    {
+        Json v;
+        space();
+        if (i >= s.size()) fail();
+        char ch = s[i];
+        if (ch == '{') {
+            v.type = 'o';
+            ++i;
+            space();
+            if (i < s.size() && s[i] == '}') { ++i; return v; }
+            do {
+                std::string name = string();
+                expect(':');
+                v.members.push_back({ name, value() });
+                space();
+            } while (i < s.size() && s[i] == ',' && ++i);
+            expect('}');
+        } else if (ch == '[') {
+            v.type = 'a';
+            ++i;
+            space();
+            if (i < s.size() && s[i] == ']') { ++i; return v; }
+            do {
+                v.items.push_back(value());
+                space();
+            } while (i < s.size() && s[i] == ',' && ++i);
+            expect(']');
+        } else if (ch == '"') {
+            v.type = 's';
+            v.text = string();
+        } else if (s.compare(i, 4, "true") == 0 || s.compare(i, 5, "false") == 0) {
+            v.type = 'b';
+            v.number = s[i] == 't';
+            i += s[i] == 't' ? 4 : 5;
+        } else if (s.compare(i, 4, "null") == 0) {
+            v.type = 'z';
+            i += 4;
+        } else {
+            char* end = nullptr;
+            v.type = 'n';
+            v.number = std::strtod(s.c_str() + i, &end);
+            if (end == s.c_str() + i) fail();
+            i = end - s.c_str();
+        }
+        return v;
+    }
+};
+
+Json parseJson(const std::string& text)
+{
+    JsonParser parser{ text };
+    Json root = parser.value();
+    parser.space();
+    if (parser.i != text.size() || root.type != 'o') parser.fail();
+    return root;
+}
+
+const Json& member(const Json& object, const char* name, char type)
+{
+    const Json* m = object.get(name);
+    if (!m || m->type != type) throw std::runtime_error(std::string("asset entity lacks '") + name + "'");
+    return *m;
+}
+
+size_t readEntity(void* context, const Json& object, size_t parent)
+{
+    if (object.type != 'o') throw std::runtime_error("asset entity is not an object");
+    size_t id = newEntity(context, member(object, "template", 's').text, member(object, "name", 's').text);
+    Entity& e = ctx(context)->entities[id];
+    for (auto& component : member(object, "components", 'a').items) addComponent(e, typeId(component.text));
+    for (auto& field : member(object, "fields", 'o').members) {
+        size_t dot = field.first.find('.');
+        if (dot == std::string::npos) throw std::runtime_error("asset field name lacks its component");
+        uint16_t type = typeId(field.first.substr(0, dot));
+        uint16_t index = fieldId(type, field.first.substr(dot + 1));
+        FieldKind kind = (FieldKind)(int)member(field.second, "kind", 'n').number;
+        char element = elementType(kind);
+        FieldValue& value = e.fields[key(type, index)];
+        value.kind = kind;
+        for (auto& item : member(field.second, "values", 'a').items) {
+            if (element == 's') { value.strings.push_back(item.text); continue; }
+            uint8_t bytes[8];
+            switch (element) {
+            case 'f': { float v = (float)item.number; std::memcpy(bytes, &v, 4); break; }
+            case 'd': { double v = item.number; std::memcpy(bytes, &v, 8); break; }
+            case 'i': { int32_t v = (int32_t)item.number; std::memcpy(bytes, &v, 4); break; }
+            case 'u': { uint32_t v = (uint32_t)item.number; std::memcpy(bytes, &v, 4); break; }
+            case 'l': { int64_t v = (int64_t)item.number; std::memcpy(bytes, &v, 8); break; }
+            case 'L': { uint64_t v = (uint64_t)item.number; std::memcpy(bytes, &v, 8); break; }
+            case 'b': bytes[0] = item.number != 0; break;
+            default: throw std::runtime_error("asset field of a kind that assets do not hold");
+            }
+            value.bytes.insert(value.bytes.end(), bytes, bytes + elementSize(element));
+        }
+    }
+    if (parent != NoId) {
+        ctx(context)->entities[parent].children.push_back(id);
+        ctx(context)->entities[id].parent = parent;
+    }
+    for (auto& child : member(object, "children", 'a').items) readEntity(context, child, id);
+    return id;
+}
+
+// Creates the entities of an asset under root (or as roots) and tells the C# side.
+bool instantiate(void* context, const std::string& contents, size_t root, const std::string& source)
+{
+    if (root != NoId && !find(context, root)) {
+        logMessage(Error, "Asset root entity does not exist: " + source);
+        return false;
+    }
+    try {
+        Json asset = parseJson(contents);
+        for (auto& entity : member(asset, "entities", 'a').items) readEntity(context, entity, root);
+    } catch (const std::exception& e) {
+        logMessage(Error, "Could not load asset " + source + ": " + e.what());
+        return false;
+    }
+    if (root != NoId) fireHierarchyChange(context, root);
+    return true;
+}
+
+bool writeFile(const std::string& path, const std::string& contents)
+{
+    FILE* file = std::fopen(path.c_str(), "wb");
+    if (!file) {
+        logMessage(Error, "Could not write file: " + path);
+        return false;
+    }
+    std::fwrite(contents.data(), 1, contents.size(), file);
+    std::fclose(file);
+    return true;
+}
+
 } // namespace
 
 // ---- Static and context -------------------------------------------------------------------------
@@ -472,6 +802,8 @@ EXPORT void destroyContext(void* context) { delete ctx(context); }
 EXPORT void clearContext(void* context)
 {
     ctx(context)->entities.clear();
+    ctx(context)->defaults.clear();
+    ctx(context)->resources.clear();
 }
 
 EXPORT void* getSharedSurface(void*) { return nullptr; }
@@ -714,7 +1046,6 @@ EXPORT int getMultiStringField(void* c, size_t e, uint16_t comp, uint16_t f, con
     { setBytes(c, e, comp, f, KResource, &id, sizeof(id)); }
 
 RESOURCE_FIELD(Texture)
-RESOURCE_FIELD(Asset)
 RESOURCE_FIELD(Model)
 RESOURCE_FIELD(Buffer)
 RESOURCE_FIELD(Mesh)
@@ -748,6 +1079,153 @@ EXPORT int32_t getMaterialInstanceArrayField(void* c, size_t e, uint16_t comp, u
     if (v && index >= 0 && (size_t)(index + 1) * sizeof(id) <= v->bytes.size()) std::memcpy(&id, v->bytes.data() + index * sizeof(id), sizeof(id));
     return id;
 }
+
+
+EXPORT void setAssetField(void* c, size_t e, uint16_t comp, uint16_t f, int32_t id)
+{
+    setBytes(c, e, comp, f, KResource, &id, sizeof(id));
+    auto& types = componentTypes();
+    auto resource = ctx(c)->resources.find(id);
+    if (comp < types.size() && types[comp].name == "AssetComponent" && f == fieldId(comp, "asset")
+        && resource != ctx(c)->resources.end() && resource->second.kind == "asset") {
+        instantiate(c, std::string(resource->second.bytes.begin(), resource->second.bytes.end()), e, resource->second.path);
+    }
+}
+
+// ---- Resources --------------------------------------------------------------------------------------
+
+EXPORT void addSearchPath(void* context, const char* path) { ctx(context)->searchPaths.push_back(path); }
+
+EXPORT void registerResource(void* context, const char* key, const char* value) { ctx(context)->registered[key] = value; }
+
+EXPORT void purgeResource(void* context, const char* path)
+{
+    auto& resources = ctx(context)->resources;
+    for (auto it = resources.begin(); it != resources.end();)
+        it = it->second.path == path ? resources.erase(it) : std::next(it);
+}
+
+int loadFile(void* context, int id, const char* kind, const char* path)
+{
+    Resource resource;
+    std::string contents;
+    if (!readResource(ctx(context), path, contents)) return -1;
+    resource.kind = kind;
+    resource.path = path;
+    resource.bytes.assign(contents.begin(), contents.end());
+    return storeResource(ctx(context), id, std::move(resource));
+}
+
+EXPORT int loadTexture(void* context, int id, const char* path, int) { return loadFile(context, id, "texture", path); }
+
+EXPORT int loadModel(void* context, int id, const char* path, int) { return loadFile(context, id, "model", path); }
+
+EXPORT int loadMaterial(void* context, const char* path) { return loadFile(context, -1, "material", path); }
+
+EXPORT int loadAssetResource(void* context, const char* path, int)
+{
+    int id = loadFile(context, -1, "asset", path);
+    Resource* asset = id < 0 ? nullptr : &ctx(context)->resources[id];
+    if (asset) {
+        try {
+            parseJson(std::string(asset->bytes.begin(), asset->bytes.end()));
+        } catch (const std::exception& e) {
+            logMessage(Error, std::string("Could not load asset ") + path + ": " + e.what());
+            ctx(context)->resources.erase(id);
+            return -1;
+        }
+    }
+    return id;
+}
+
+EXPORT int loadTextureData(void* context, int id, const void* data, int size, int format, int width, int height, int stride, int)
+{
+    int rowSize = width * bytesPerPixel(format);
+    if (stride == 0) stride = rowSize;
+    if (width <= 0 || height <= 0 || rowSize == 0 || stride < rowSize || !data || (size >= 0 && size < stride * height)) {
+        logMessage(Error, "Texture data does not match its format and size.");
+        return -1;
+    }
+    Resource texture;
+    texture.kind = "texture";
+    texture.width = width;
+    texture.height = height;
+    texture.format = format;
+    for (int row = 0; row < height; ++row) {
+        const uint8_t* start = (const uint8_t*)data + (size_t)row * stride;
+        texture.bytes.insert(texture.bytes.end(), start, start + rowSize);
+    }
+    return storeResource(ctx(context), id, std::move(texture));
+}
+
+EXPORT int loadBuffer(void* context, int size)
+{
+    if (size < 0) return -1;
+    Resource buffer;
+    buffer.kind = "buffer";
+    buffer.bytes.assign((size_t)size, 0);
+    return storeResource(ctx(context), -1, std::move(buffer));
+}
+
+EXPORT void* getBufferData(void* context, int id)
+{
+    auto it = ctx(context)->resources.find(id);
+    return it == ctx(context)->resources.end() || it->second.kind != "buffer" ? nullptr : it->second.bytes.data();
+}
+
+EXPORT int loadMesh(void* context)
+{
+    Resource mesh;
+    mesh.kind = "mesh";
+    return storeResource(ctx(context), -1, std::move(mesh));
+}
+
+EXPORT int createMaterial(void* context, const char* name)
+{
+    Resource material;
+    material.kind = "material";
+    material.path = name;
+    return storeResource(ctx(context), -1, std::move(material));
+}
+
+EXPORT int loadMaterialInstance(void* context, int material)
+{
+    Resource instance;
+    instance.kind = "materialInstance";
+    instance.material = material;
+    return storeResource(ctx(context), -1, std::move(instance));
+}
+
+// ---- Assets and scenes --------------------------------------------------------------------------------
+
+EXPORT bool loadPermutations(void* context, const char* fileName)
+{
+    std::string contents;
+    if (!readResource(ctx(context), fileName, contents)) return false;
+    ctx(context)->variables["permutations"] = contents;
+    return true;
+}
+
+EXPORT bool loadAsset(void* context, const char* fileName, size_t root, int)
+{
+    std::string contents;
+    return readResource(ctx(context), fileName, contents) && instantiate(context, contents, root, fileName);
+}
+
+EXPORT bool loadAssetFromString(void* context, const char* contents, size_t root, int)
+{
+    return instantiate(context, contents ? contents : "", root, "from string");
+}
+
+EXPORT bool loadScene(void* context, const char* fileName, int flags) { return loadAsset(context, fileName, NoId, flags); }
+
+EXPORT bool writeAsset(void* context, const char* fileName, size_t root, int)
+{
+    if (root != NoId && !find(context, root)) return false;
+    return writeFile(fileName, writeTree(ctx(context), root));
+}
+
+EXPORT bool writeModel(void* context, const char* fileName, size_t root) { return writeAsset(context, fileName, root, 0); }
 
 // ---- Transforms and visibility ------------------------------------------------------------------
 

@@ -26,6 +26,7 @@ namespace Lormemex.Cogs.Tests
         public static TestRuntime Start()
         {
             var runtime = new TestRuntime();
+            runtime.InitializeNativeLogging();
             runtime.InitializeContext(IntPtr.Zero, 800, 600);
             return runtime;
         }

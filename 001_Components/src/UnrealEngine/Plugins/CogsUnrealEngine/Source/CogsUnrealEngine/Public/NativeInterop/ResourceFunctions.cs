@@ -1,4 +1,3 @@
-using Lormemex.Cogs.Math;
 using System;
 using System.Runtime.InteropServices;
 
@@ -41,5 +40,44 @@ namespace Lormemex.Cogs.Interop
 
         [DllImport(Bridge.cogsLibrary, EntryPoint = "getMaterialInstanceArrayField", CallingConvention = CallingConvention.Cdecl)]
         public static extern int GetMaterialInstanceArrayField(IntPtr context, UIntPtr entityId, ushort componentId, ushort fieldId, int index);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "addSearchPath", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void AddSearchPath(IntPtr context, string path);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "registerResource", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void RegisterResource(IntPtr context, string key, string value);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "purgeResource", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void PurgeResource(IntPtr context, string path);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "loadTexture", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LoadTexture(IntPtr context, int resourceId, string fileName, int flags);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "loadTextureData", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LoadTextureData(IntPtr context, int resourceId, IntPtr data, int size, int format, int width, int height, int stride, int flags);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "loadModel", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LoadModel(IntPtr context, int resourceId, string fileName, int flags);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "loadMaterial", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LoadMaterial(IntPtr context, string path);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "createMaterial", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int CreateMaterial(IntPtr context, string name);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "loadMaterialInstance", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LoadMaterialInstance(IntPtr context, int materialId);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "loadMesh", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LoadMesh(IntPtr context);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "loadAssetResource", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LoadAsset(IntPtr context, string fileName, int flags);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "loadBuffer", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int LoadBuffer(IntPtr context, int size);
+
+        [DllImport(Bridge.cogsLibrary, EntryPoint = "getBufferData", CallingConvention = CallingConvention.Cdecl)]
+        public static extern IntPtr GetBufferData(IntPtr context, int resourceId);
     }
 }
