@@ -7,7 +7,7 @@ namespace Lormemex.Cogs
 {
     internal static class ComponentTypeMap
     {
-        public static readonly Type[] Types = new Type[] {typeof(TransformComponent),typeof(SceneComponent),typeof(MeshComponent),typeof(RenderComponent),typeof(MeshRenderComponent),typeof(SubMeshRenderComponent),typeof(SpriteRenderComponent),typeof(MeshGeneratorComponent),typeof(LodComponent),typeof(CameraComponent),typeof(MaterialComponent),typeof(LightComponent),typeof(FogComponent),typeof(AssetComponent),typeof(TrajectoryComponent),typeof(ExtrusionComponent),typeof(NearLimitComponent),typeof(ModelComponent),typeof(BillboardComponent),typeof(OverlayComponent),typeof(TextComponent),typeof(FontSelectorComponent),typeof(MotionComponent),typeof(ShapeComponent),typeof(FPSNavigationComponent),typeof(TeleportNavigationComponent),typeof(MarkerPointSetComponent),typeof(AxisCubeComponent),typeof(PickingBeamComponent),typeof(ScriptComponent),typeof(TrajectoryAlignedComponent),typeof(ZipComponent),typeof(ProceduralSkyComponent),typeof(VariableExtrusionComponent),typeof(TextureGeneratorComponent),typeof(DepthAxisComponent),typeof(AnnotationAxisComponent),typeof(DataSetComponent),typeof(DataSet2DComponent),typeof(SwitchComponent),typeof(ScreenSizeComponent),typeof(InstancedMeshRenderComponent)};
+        public static readonly Type[] Types = new Type[] {typeof(TransformComponent),typeof(SceneComponent),typeof(MeshComponent),typeof(RenderComponent),typeof(MeshRenderComponent),typeof(SubMeshRenderComponent),typeof(SpriteRenderComponent),typeof(MeshGeneratorComponent),typeof(LodComponent),typeof(CameraComponent),typeof(MaterialComponent),typeof(LightComponent),typeof(FogComponent),typeof(AssetComponent),typeof(TrajectoryComponent),typeof(ExtrusionComponent),typeof(NearLimitComponent),typeof(ModelComponent),typeof(BillboardComponent),typeof(OverlayComponent),typeof(TextComponent),typeof(FontSelectorComponent),typeof(MotionComponent),typeof(ShapeComponent),typeof(FPSNavigationComponent),typeof(TeleportNavigationComponent),typeof(MarkerPointSetComponent),typeof(AxisCubeComponent),typeof(PickingBeamComponent),typeof(ScriptComponent),typeof(TrajectoryAlignedComponent),typeof(ZipComponent),typeof(ProceduralSkyComponent),typeof(VariableExtrusionComponent),typeof(TextureGeneratorComponent),typeof(DepthAxisComponent),typeof(AnnotationAxisComponent),typeof(DataSetComponent),typeof(DataSet2DComponent),typeof(SwitchComponent),typeof(ScreenSizeComponent),typeof(InstancedMeshRenderComponent),typeof(CellSetComponent),typeof(ClippingComponent),typeof(BoundedSizeComponent)};
 
         public static readonly Dictionary<Type, string> Names = new Dictionary<Type, string> {{ typeof(TransformComponent), "TransformComponent" },
 { typeof(SceneComponent), "SceneComponent" },
@@ -50,7 +50,10 @@ namespace Lormemex.Cogs
 { typeof(DataSet2DComponent), "DataSet2DComponent" },
 { typeof(SwitchComponent), "SwitchComponent" },
 { typeof(ScreenSizeComponent), "ScreenSizeComponent" },
-{ typeof(InstancedMeshRenderComponent), "InstancedMeshRenderComponent" }};
+{ typeof(InstancedMeshRenderComponent), "InstancedMeshRenderComponent" },
+{ typeof(CellSetComponent), "CellSetComponent" },
+{ typeof(ClippingComponent), "ClippingComponent" },
+{ typeof(BoundedSizeComponent), "BoundedSizeComponent" }};
 
         internal static Dictionary<Type, string[]> FieldNameMap = new Dictionary<Type, string[]> {{ typeof(TransformComponent), new string[] {"coordinates","position","rotation","scale","transform","transformFlags"} },
 { typeof(SceneComponent), new string[] {"visible","pickable","children"} },
@@ -93,7 +96,10 @@ namespace Lormemex.Cogs
 { typeof(DataSet2DComponent), new string[] {"data","sizeI","sizeJ"} },
 { typeof(SwitchComponent), new string[] {"whichChild"} },
 { typeof(ScreenSizeComponent), new string[] {"camera","minSize"} },
-{ typeof(InstancedMeshRenderComponent), new string[] {"instanceMesh","material","startIndex","vertexCount","startInstance","instanceCount","primitiveType"} }};
+{ typeof(InstancedMeshRenderComponent), new string[] {"instanceMesh","material","startIndex","vertexCount","startInstance","instanceCount","primitiveType"} },
+{ typeof(CellSetComponent), new string[] {"cells","material"} },
+{ typeof(ClippingComponent), new string[] {"camera","clippingPlane","clippingPlaneIndex","enabled"} },
+{ typeof(BoundedSizeComponent), new string[] {"minSize","camera"} }};
 
         internal static Dictionary<Type, Type[]> FieldTypeMap = new Dictionary<Type, Type[]> {{ typeof(TransformComponent), new Type[] {typeof(Lormemex.Cogs.Math.Vector3d),typeof(Lormemex.Cogs.Math.Vector3),typeof(Lormemex.Cogs.Math.Quaternion),typeof(Lormemex.Cogs.Math.Vector3),typeof(Lormemex.Cogs.Math.Matrix4),typeof(uint)} },
 { typeof(SceneComponent), new Type[] {typeof(bool),typeof(bool),typeof(ChildCollection)} },
@@ -136,6 +142,9 @@ namespace Lormemex.Cogs
 { typeof(DataSet2DComponent), new Type[] {typeof(float[]),typeof(int),typeof(int)} },
 { typeof(SwitchComponent), new Type[] {typeof(int)} },
 { typeof(ScreenSizeComponent), new Type[] {typeof(Entity),typeof(float)} },
-{ typeof(InstancedMeshRenderComponent), new Type[] {typeof(Lormemex.Cogs.Resources.Mesh),typeof(Lormemex.Cogs.Resources.MaterialInstance),typeof(uint),typeof(uint),typeof(uint),typeof(uint),typeof(PrimitiveType)} }};
+{ typeof(InstancedMeshRenderComponent), new Type[] {typeof(Lormemex.Cogs.Resources.Mesh),typeof(Lormemex.Cogs.Resources.MaterialInstance),typeof(uint),typeof(uint),typeof(uint),typeof(uint),typeof(PrimitiveType)} },
+{ typeof(CellSetComponent), new Type[] {typeof(Lormemex.Cogs.Math.Vector3[]),typeof(Lormemex.Cogs.Resources.MaterialInstance)} },
+{ typeof(ClippingComponent), new Type[] {typeof(Entity),typeof(Lormemex.Cogs.Math.Vector4),typeof(int),typeof(bool)} },
+{ typeof(BoundedSizeComponent), new Type[] {typeof(float),typeof(Entity)} }};
     }
 }

@@ -8,7 +8,7 @@ namespace Lormemex.Cogs.Components
    public class ClippingComponent : DynamicComponent
    {
       private static readonly int extensionId = 0;
-      private static readonly int componentId = 41;
+      private static readonly int componentId = 43;
       private static readonly int cameraId = 0;
       private static readonly int clippingPlaneId = 1;
       private static readonly int clippingPlaneIndexId = 2;

@@ -11,7 +11,7 @@ namespace Lormemex.Cogs.Components
     public class BoundedSizeComponent : DynamicComponent
     {
         private static readonly int extensionId = 0;
-        private static readonly int componentId = 46;
+        private static readonly int componentId = 44;
         private static readonly int minSizeId = 0;
         private static readonly int cameraId = 1;
         private float minSize;

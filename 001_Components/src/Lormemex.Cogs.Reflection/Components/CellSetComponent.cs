@@ -12,7 +12,7 @@ namespace Lormemex.Cogs.Components
     public class CellSetComponent : Component
     {
         private static readonly int extensionId = 0;
-        private static readonly int componentId = 39;
+        private static readonly int componentId = 42;
         private static readonly int cellsId = 0;
         private static readonly int materialId = 1;
         private Vector3[] cells;

@@ -104,7 +104,6 @@ namespace Lormemex.Cogs.Projection
             {
                 // Google Spherical Mercator coodinate system is 3857
                 spatialReferenceId = 3857;
-                return;
             }
             // Setup using WKT from the SRID reader
             string wkt = sridReader.GetWktByID(spatialReferenceId);
