@@ -70,6 +70,11 @@ namespace Lormemex.Cogs.Example
             runtime.LoadAsset(file, copy);
             Console.WriteLine($"Loaded back from {file}: {string.Join(", ", copy.SceneComponent.AllChildren().Select(e => $"{e.Name} ({e.GetType().Name})"))}");
 
+            cube.MeshGeneratorComponent.Size = new Vector3(12, 12, 2);
+            runtime.Scene.ViewAll();
+            var picked = runtime.Scene.GetPickedEntity(new Vector2(runtime.Width / 2, runtime.Height / 2));
+            Console.WriteLine($"Camera framed at {runtime.Scene.CameraPosition}; picked at the window centre: {picked?.Name ?? "nothing"}");
+
             runtime.Render();
             Console.WriteLine($"Rendered; the scene holds {scene.Count} entities.");
 

@@ -766,6 +766,80 @@ bool writeFile(const std::string& path, const std::string& contents)
     return true;
 }
 
+// ---- Bounds and picking -------------------------------------------------------------------------------
+
+struct Box { Vec3 min, max; bool empty; };
+
+Vec3 transformPoint(const Mat4& m, Vec3 p)
+{
+    return { m.m[0] * p.x + m.m[4] * p.y + m.m[8] * p.z + m.m[12],
+             m.m[1] * p.x + m.m[5] * p.y + m.m[9] * p.z + m.m[13],
+             m.m[2] * p.x + m.m[6] * p.y + m.m[10] * p.z + m.m[14] };
+}
+
+void grow(Box& box, Vec3 p)
+{
+    if (box.empty) { box.min = box.max = p; box.empty = false; return; }
+    box.min = { std::min(box.min.x, p.x), std::min(box.min.y, p.y), std::min(box.min.z, p.z) };
+    box.max = { std::max(box.max.x, p.x), std::max(box.max.y, p.y), std::max(box.max.z, p.z) };
+}
+
+// World box of an entity: its MeshGeneratorComponent size around its origin, or the origin alone.
+Box entityBox(void* context, size_t id)
+{
+    Box box = { {}, {}, true };
+    Mat4 world = worldTransform(context, id);
+    Vec3 size = fieldOf<Vec3>(context, id, "MeshGeneratorComponent", "size");
+    for (int corner = 0; corner < 8; ++corner) {
+        Vec3 local = { (corner & 1 ? 0.5f : -0.5f) * size.x, (corner & 2 ? 0.5f : -0.5f) * size.y, (corner & 4 ? 0.5f : -0.5f) * size.z };
+        grow(box, transformPoint(world, local));
+    }
+    return box;
+}
+
+void treeBox(void* context, size_t id, Box& box)
+{
+    Entity* e = find(context, id);
+    if (!e) return;
+    Box own = entityBox(context, id);
+    grow(box, own.min);
+    grow(box, own.max);
+    for (size_t child : e->children) treeBox(context, child, box);
+}
+
+bool pickable(void* context, size_t id)
+{
+    for (size_t current = id; current != NoId; current = find(context, current)->parent) {
+        if (!fieldOf<bool>(context, current, "SceneComponent", "visible")) return false;
+    }
+    return fieldOf<bool>(context, id, "SceneComponent", "pickable");
+}
+
+// Distance along the ray to the box, or -1 when the ray misses it.
+float rayBox(Vec3 origin, Vec3 dir, const Box& box, float radius)
+{
+    float o[3] = { origin.x, origin.y, origin.z }, d[3] = { dir.x, dir.y, dir.z };
+    float lo[3] = { box.min.x - radius, box.min.y - radius, box.min.z - radius };
+    float hi[3] = { box.max.x + radius, box.max.y + radius, box.max.z + radius };
+    float tmin = 0, tmax = INFINITY;
+    for (int a = 0; a < 3; ++a) {
+        if (std::fabs(d[a]) < 1e-12f) {
+            if (o[a] < lo[a] || o[a] > hi[a]) return -1;
+            continue;
+        }
+        float t1 = (lo[a] - o[a]) / d[a], t2 = (hi[a] - o[a]) / d[a];
+        tmin = std::max(tmin, std::min(t1, t2));
+        tmax = std::min(tmax, std::max(t1, t2));
+    }
+    return tmin <= tmax ? tmin : -1;
+}
+
+Vec3 normalized(Vec3 v)
+{
+    float length = std::sqrt(v.x * v.x + v.y * v.y + v.z * v.z);
+    return length > 0 ? Vec3{ v.x / length, v.y / length, v.z / length } : v;
+}
+
 } // namespace
 
 // ---- Static and context -------------------------------------------------------------------------
@@ -1226,6 +1300,101 @@ EXPORT bool writeAsset(void* context, const char* fileName, size_t root, int)
 }
 
 EXPORT bool writeModel(void* context, const char* fileName, size_t root) { return writeAsset(context, fileName, root, 0); }
+
+
+// ---- Bounds, picking and measurements ----------------------------------------------------------------
+
+EXPORT bool getBoundingBox(void* context, size_t id, Vec3* minMax)
+{
+    Box result = { {}, {}, true };
+    treeBox(context, id, result);
+    if (result.empty) return false;
+    minMax[0] = result.min;
+    minMax[1] = result.max;
+    return true;
+}
+
+EXPORT void getScreenRay(void* context, size_t camera, float x, float y, Vec3* origin, Vec3* direction)
+{
+    Context* c = ctx(context);
+    float aspect = c->height > 0 ? (float)c->width / c->height : 1.0f;
+    float nx = c->width > 0 ? 2 * x / c->width - 1 : 0, ny = c->height > 0 ? 1 - 2 * y / c->height : 0;
+    Vec3 localOrigin = { 0, 0, 0 }, localTarget;
+    if (fieldOf<int32_t>(context, camera, "CameraComponent", "projectionMode") == 1) {
+        float h = fieldOf<float>(context, camera, "CameraComponent", "orthoHeight") / 2;
+        localOrigin = { nx * h * aspect, ny * h, 0 };
+        localTarget = { localOrigin.x, localOrigin.y, -1 };
+    } else {
+        float t = std::tan(fieldOf<float>(context, camera, "CameraComponent", "fieldOfView") / 2);
+        localTarget = { nx * t * aspect, ny * t, -1 };
+    }
+    Mat4 world = worldTransform(context, camera);
+    *origin = transformPoint(world, localOrigin);
+    Vec3 target = transformPoint(world, localTarget);
+    *direction = normalized({ target.x - origin->x, target.y - origin->y, target.z - origin->z });
+}
+
+EXPORT int pickRay(void* context, const Vec3* origin, const Vec3* direction, float length, float radius,
+                   size_t* ids, Vec3* positions, int capacity)
+{
+    Vec3 dir = normalized(*direction);
+    std::vector<std::pair<float, size_t>> hits;
+    for (auto& e : ctx(context)->entities) {
+        if (ctx(context)->defaults.count(e.first) || !hasComponent(e.second, "SceneComponent") || !pickable(context, e.first)) continue;
+        Box box = entityBox(context, e.first);
+        bool flat = box.min.x == box.max.x && box.min.y == box.max.y && box.min.z == box.max.z;
+        if (flat && radius <= 0) continue;
+        float t = rayBox(*origin, dir, box, radius);
+        if (t >= 0 && (length <= 0 || t <= length)) hits.push_back({ t, e.first });
+    }
+    std::sort(hits.begin(), hits.end());
+    int n = std::min((int)hits.size(), capacity);
+    for (int i = 0; i < n; ++i) {
+        ids[i] = hits[i].second;
+        positions[i] = { origin->x + dir.x * hits[i].first, origin->y + dir.y * hits[i].first, origin->z + dir.z * hits[i].first };
+    }
+    return n;
+}
+
+EXPORT float getClosestPoints(void* context, size_t a, size_t b, Vec3* pointA, Vec3* pointB)
+{
+    Box boxA = entityBox(context, a), boxB = entityBox(context, b);
+    float* pa = &pointA->x;
+    float* pb = &pointB->x;
+    const float* minA = &boxA.min.x; const float* maxA = &boxA.max.x;
+    const float* minB = &boxB.min.x; const float* maxB = &boxB.max.x;
+    float squared = 0;
+    for (int axis = 0; axis < 3; ++axis) {
+        if (maxA[axis] < minB[axis]) { pa[axis] = maxA[axis]; pb[axis] = minB[axis]; }
+        else if (maxB[axis] < minA[axis]) { pa[axis] = minA[axis]; pb[axis] = maxB[axis]; }
+        else pa[axis] = pb[axis] = (std::max(minA[axis], minB[axis]) + std::min(maxA[axis], maxB[axis])) / 2;
+        squared += (pa[axis] - pb[axis]) * (pa[axis] - pb[axis]);
+    }
+    return std::sqrt(squared);
+}
+
+EXPORT float getTrajectoryDepth(void* context, size_t id, const Vec3* point)
+{
+    uint16_t type = typeId("TrajectoryComponent");
+    const FieldValue* positions = getValue(context, id, type, fieldId(type, "positions"));
+    const FieldValue* depths = getValue(context, id, type, fieldId(type, "indexes"));
+    if (!positions || !depths) return 0;
+    size_t count = std::min(positions->bytes.size() / sizeof(Vec3), depths->bytes.size() / sizeof(float));
+    const Vec3* p = (const Vec3*)positions->bytes.data();
+    const float* md = (const float*)depths->bytes.data();
+    Mat4 world = worldTransform(context, id);
+    float best = INFINITY, depth = count ? md[0] : 0;
+    for (size_t i = 0; i + 1 < count; ++i) {
+        Vec3 a = transformPoint(world, p[i]), b = transformPoint(world, p[i + 1]);
+        Vec3 ab = { b.x - a.x, b.y - a.y, b.z - a.z }, ap = { point->x - a.x, point->y - a.y, point->z - a.z };
+        float lengthSquared = ab.x * ab.x + ab.y * ab.y + ab.z * ab.z;
+        float t = lengthSquared > 0 ? std::clamp((ap.x * ab.x + ap.y * ab.y + ap.z * ab.z) / lengthSquared, 0.0f, 1.0f) : 0;
+        Vec3 q = { a.x + ab.x * t - point->x, a.y + ab.y * t - point->y, a.z + ab.z * t - point->z };
+        float distance = q.x * q.x + q.y * q.y + q.z * q.z;
+        if (distance < best) { best = distance; depth = md[i] + (md[i + 1] - md[i]) * t; }
+    }
+    return depth;
+}
 
 // ---- Transforms and visibility ------------------------------------------------------------------
 

@@ -353,6 +353,7 @@ namespace Lormemex.Cogs.Runtime
             scene = new CogsScene(Context, this);
             settings = new CogsSettings(Context, this);
             environment = new CogsEnvironment(this);
+            Services.Set(new Animation.AnimationManager(this));
 
             OnInitialized(EventArgs.Empty);
         }
