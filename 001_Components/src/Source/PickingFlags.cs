@@ -8,8 +8,6 @@ namespace Lormemex.Cogs
         None = 0,
         /// Return the first hit only.
         ReturnFirstHit = 0x1 << 0,
-        /// Pick only entities that are pickable and visible.
-        PickOnlyVisible = 0x1 << 1,
     }
 
     [Flags]

@@ -156,13 +156,13 @@ namespace Lormemex.Cogs.Runtime
         {
             var z = -forward;
             z.Normalize();
-            var x = Cross(up, z);
+            var x = Vector3.Cross(up, z);
             if (x.Length < 1e-6f)
             {
-                x = Cross(System.Math.Abs(z.Z) < 0.9f ? Vector3.UnitZ : new Vector3(0, 1, 0), z);
+                x = Vector3.Cross(System.Math.Abs(z.Z) < 0.9f ? Vector3.UnitZ : new Vector3(0, 1, 0), z);
             }
             x.Normalize();
-            var y = Cross(z, x);
+            var y = Vector3.Cross(z, x);
 
             // Rotation matrix with columns x, y, z to quaternion.
             float trace = x.X + y.Y + z.Z;
@@ -188,16 +188,6 @@ namespace Lormemex.Cogs.Runtime
                 q = new Quaternion((z.X + x.Z) / s, (z.Y + y.Z) / s, s / 4, (x.Y - y.X) / s);
             }
             return q;
-        }
-
-        private static Vector3 Cross(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
-        }
-
-        private static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.X * b.X + a.Y * b.Y + a.Z * b.Z;
         }
 
         #endregion
@@ -247,12 +237,12 @@ namespace Lormemex.Cogs.Runtime
         {
             SceneFunctions.GetScreenRay(context, Camera.InternalId, point.X, point.Y, out var origin, out var direction);
             coordinates = Vector3.Zero;
-            float denominator = Dot(normal, direction);
+            float denominator = Vector3.Dot(normal, direction);
             if (System.Math.Abs(denominator) < 1e-9f)
             {
                 return false;
             }
-            float t = Dot(normal, position - origin) / denominator;
+            float t = Vector3.Dot(normal, position - origin) / denominator;
             if (t < 0)
             {
                 return false;
