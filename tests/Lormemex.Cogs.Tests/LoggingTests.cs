@@ -18,7 +18,6 @@ namespace Lormemex.Cogs.Tests
         public void Log(string fileName, int lineNumber, string message, string source, Category category) => Entries.Add((fileName, lineNumber, message, source, category));
     }
 
-    [Collection("Runtime")]
     public class LoggingTests
     {
         [Fact]
