@@ -119,10 +119,6 @@ struct Resource
     std::string kind;
     std::string path;
     std::vector<uint8_t> bytes;
-    int width = 0;
-    int height = 0;
-    int format = 0;
-    int material = -1;
 };
 
 struct Context
@@ -139,11 +135,9 @@ struct Context
     std::vector<Mapping> axes;
     std::set<std::string> pressed;
     float wheel = 0;
-    float background[4] = { 0, 0, 0, 1 };
-    std::map<std::string, uint64_t> dynamicTypes;
+    std::set<std::string> dynamicTypes;
     std::map<std::string, int> messageIds;
     std::vector<std::pair<size_t, int>> queuedMessages;
-    std::string licenseText = "Cogs.Core stand-in: no engine licence.";
     std::map<int, Resource> resources;
     int nextResourceId = 1;
     std::vector<std::string> searchPaths;
@@ -882,7 +876,7 @@ EXPORT void clearContext(void* context)
 
 EXPORT void* getSharedSurface(void*) { return nullptr; }
 
-EXPORT const char* getLicenseText(void* context) { return ctx(context)->licenseText.c_str(); }
+EXPORT const char* getLicenseText(void*) { return nullptr; }
 
 EXPORT bool loadExtensionModule(const char* name)
 {
@@ -1222,9 +1216,6 @@ EXPORT int loadTextureData(void* context, int id, const void* data, int size, in
     }
     Resource texture;
     texture.kind = "texture";
-    texture.width = width;
-    texture.height = height;
-    texture.format = format;
     for (int row = 0; row < height; ++row) {
         const uint8_t* start = (const uint8_t*)data + (size_t)row * stride;
         texture.bytes.insert(texture.bytes.end(), start, start + rowSize);
@@ -1262,11 +1253,10 @@ EXPORT int createMaterial(void* context, const char* name)
     return storeResource(ctx(context), -1, std::move(material));
 }
 
-EXPORT int loadMaterialInstance(void* context, int material)
+EXPORT int loadMaterialInstance(void* context, int)
 {
     Resource instance;
     instance.kind = "materialInstance";
-    instance.material = material;
     return storeResource(ctx(context), -1, std::move(instance));
 }
 
@@ -1442,10 +1432,10 @@ EXPORT bool getVisibility(void* context, size_t id, int mask)
 
 // ---- Messages and dynamic components ------------------------------------------------------------
 
-EXPORT void registerDynamicType(void* context, const char* name, uint64_t messageMask)
+EXPORT void registerDynamicType(void* context, const char* name, uint64_t)
 {
     typeId(name);
-    ctx(context)->dynamicTypes[name] = messageMask;
+    ctx(context)->dynamicTypes.insert(name);
 }
 
 EXPORT void registerMessageCallback(void* context, size_t id, uint16_t component, MessageCallback cb)
@@ -1525,7 +1515,7 @@ EXPORT void resize(void* context, int width, int height)
     ctx(context)->height = height;
 }
 
-EXPORT void setBackgroundColor(void* context, const float* color) { std::memcpy(ctx(context)->background, color, sizeof(float) * 4); }
+EXPORT void setBackgroundColor(void*, const float*) {}
 
 EXPORT bool render(void* context)
 {

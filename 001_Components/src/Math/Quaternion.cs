@@ -106,7 +106,5 @@ namespace Lormemex.Cogs.Math
                 a.W * b.Z + a.X * b.Y - a.Y * b.X + a.Z * b.W,
                 a.W * b.W - a.X * b.X - a.Y * b.Y - a.Z * b.Z);
         }
-
-        public override string ToString() => $"({X}, {Y}, {Z}, {W})";
     }
 }

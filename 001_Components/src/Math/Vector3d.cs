@@ -41,7 +41,5 @@ namespace Lormemex.Cogs.Math
         {
             result = new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         }
-
-        public override string ToString() => $"({X}, {Y}, {Z})";
     }
 }

@@ -185,12 +185,7 @@ namespace Lormemex.Cogs.Runtime
                 case FieldTypes.MultiString:
                     result = GetArray<IntPtr>(FieldFunctions.GetMultiStringField, c, e, t, f).Select(pointer => Marshal.PtrToStringAnsi(pointer)).ToArray();
                     break;
-                case FieldTypes.Entity:
-                    {
-                        var id = FieldFunctions.GetEntityField(c, e, t, f);
-                        result = (value as Entity)?.InternalId == id ? value : runtime.GetEntityFromId(id);
-                        break;
-                    }
+                case FieldTypes.Entity: result = runtime.GetEntityFromId(FieldFunctions.GetEntityField(c, e, t, f)); break;
                 case FieldTypes.MultiEntity:
                     result = GetArray<UIntPtr>(FieldFunctions.GetMultiEntityField, c, e, t, f).Select(id => runtime.GetEntityFromId(id)).ToArray();
                     break;
@@ -200,14 +195,13 @@ namespace Lormemex.Cogs.Runtime
                 case FieldTypes.Buffer:
                 case FieldTypes.Mesh:
                 case FieldTypes.MaterialInstance:
-                    result = GetResource(ResourceFunctions.GetResourceField(c, e, t, f), value as ResourceHandle);
+                    result = GetResource(ResourceFunctions.GetResourceField(c, e, t, f));
                     break;
                 case FieldTypes.MaterialInstances:
                     {
-                        var current = value as MaterialInstance[];
                         var ids = Enumerable.Range(0, 16).Select(index => ResourceFunctions.GetMaterialInstanceArrayField(c, e, t, f, index)).ToArray();
                         int count = Array.FindLastIndex(ids, id => id != FieldSetter.NoResourceId) + 1;
-                        result = ids.Take(count).Select((id, index) => GetResource(id, current != null && index < current.Length ? current[index] : null) as MaterialInstance).ToArray();
+                        result = ids.Take(count).Select(id => GetResource(id) as MaterialInstance).ToArray();
                         break;
                     }
                 default:
@@ -216,16 +210,8 @@ namespace Lormemex.Cogs.Runtime
             value = result is T typed ? typed : default(T);
         }
 
-        private object GetResource(int id, ResourceHandle current)
+        private ResourceHandle GetResource(int id)
         {
-            if (id == FieldSetter.NoResourceId)
-            {
-                return null;
-            }
-            if (current != null && current.ResourceId == id)
-            {
-                return current;
-            }
             return (runtime.Resources as CogsResources)?.GetResource(id);
         }
 

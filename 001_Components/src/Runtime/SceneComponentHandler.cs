@@ -36,12 +36,8 @@ namespace Lormemex.Cogs.Runtime
                 sceneComponent.InternalProxyCollection = runtime.CreateEntityCollection(entity.Name + ".Children");
                 sceneComponent.InternalChildren.ListChanged += (sender, e) => OnChildrenChanged(sceneComponent, e);
             }
-            // Entities that the engine made, and entities added as children before they were created, are synchronized on first use.
+            // The children of entities that the engine made are read on first use.
             sceneComponent.HierarchyDirty = entity.IsProxy;
-            if (sceneComponent.InternalChildren.Count > 0)
-            {
-                SynchronizeEngine(sceneComponent);
-            }
         }
 
         public override void SetField<T>(Entity entity, int fieldId, T value)

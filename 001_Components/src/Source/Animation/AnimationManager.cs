@@ -77,10 +77,7 @@ namespace Lormemex.Cogs.Animation
 
         private void SetAnimating()
         {
-            if (runtime.Scene != null)
-            {
-                runtime.Scene.Animating = playing.Count > 0;
-            }
+            runtime.Scene.Animating = playing.Count > 0;
         }
 
         public void Dispose()
