@@ -63,6 +63,11 @@ namespace Lormemex.Cogs.Tests
             var back = utm.Unproject(offMeridian);
             Assert.Equal(10.75, back.X, 1e-7);
             Assert.Equal(59.9, back.Y, 1e-7);
+
+            // UTM 30N has its central meridian at 3 degrees west: the same point 1.75 degrees east of it.
+            var zone30 = new ProjectionSystem("EPSG:32630").Project(new Vector2d(-1.25, 59.9));
+            Assert.Equal(597897.81, zone30.X, 0.01);
+            Assert.Equal(6641568.11, zone30.Y, 0.01);
         }
 
         [Fact]

@@ -43,4 +43,19 @@ namespace Lormemex.Cogs
         /// Compress geometry data areas for better data storage.
         Compress = 0x1 << 3,
     }
+
+    [Flags]
+    public enum TextureLoadFlags
+    {
+        None = 0,
+        NoMipMaps = 0x1 << 0,
+        LinearColorSpace = 0x1 << 1,
+    }
+
+    [Flags]
+    public enum ModelLoadFlags
+    {
+        None = 0,
+        NeverRelease = 0x1 << 0,
+    }
 }
