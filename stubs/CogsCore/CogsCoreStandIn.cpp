@@ -858,12 +858,12 @@ EXPORT void* initializeContext(void* /*handle*/, int width, int height, const ch
     return c;
 }
 
-EXPORT void initializeWindow(void* context, const int* rect, const float* /*scale*/)
+EXPORT void updateWindow(void* context, const int* rect, const float* /*scale*/)
 {
     if (context && rect) { ctx(context)->width = rect[2]; ctx(context)->height = rect[3]; }
 }
 
-EXPORT void updateWindow(void* context, const int* rect, const float* scale) { initializeWindow(context, rect, scale); }
+EXPORT void initializeWindow(void* context, void* /*handle*/, const int* rect, const float* scale) { updateWindow(context, rect, scale); }
 
 EXPORT void destroyContext(void* context) { delete ctx(context); }
 

@@ -61,6 +61,13 @@ namespace Lormemex.Cogs.Tests
 
             scene.Remove(group);
             Assert.Equal(1, counter.CleanedUp);
+
+            // Added again, the entity attaches a later component once.
+            scene.Add(group);
+            var later = group.Components.Create<CountingComponent>();
+            runtime.Render();
+            Assert.Equal(1, later.Initialized);
+            Assert.Equal(1, later.Updated);
         }
 
         [Fact]

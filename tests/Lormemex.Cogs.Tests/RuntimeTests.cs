@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using Lormemex.Cogs.Components;
 using Lormemex.Cogs.Math;
+using Lormemex.Cogs.Runtime;
 using Xunit;
 
 namespace Lormemex.Cogs.Tests
@@ -83,6 +84,11 @@ namespace Lormemex.Cogs.Tests
             Assert.Null(group.GetChild<Sphere>("Ball"));
             Assert.Equal(Entity.NoInternalId, cube.InternalId);
             Assert.Equal(Entity.NoInternalId, Interop.Bridge.GetEntityId(runtime.Context, "Box"));
+
+            // A child that the engine made is destroyed by its removal too.
+            Assert.True(runtime.LoadAssetFromString("{\"entities\":[{\"template\":\"Cube\",\"name\":\"Made\",\"components\":[],\"fields\":{},\"children\":[]}]}", group));
+            group.SceneComponent.Children.Remove(group.GetChild<Cube>("Made"));
+            Assert.Equal(Entity.NoInternalId, Interop.Bridge.GetEntityId(runtime.Context, "Made"));
         }
 
         [Fact]
@@ -99,16 +105,36 @@ namespace Lormemex.Cogs.Tests
             Assert.Equal(Entity.NoInternalId, Interop.Bridge.GetEntityId(runtime.Context, "Doomed"));
             Assert.Null(runtime.GetEntityFromId(id));
             Assert.Equal(Entity.NoInternalId, cube.InternalId);
+
+            // Added again, it is created anew and parents new children.
+            scene.Add(cube);
+            var child = new Sphere();
+            cube.SceneComponent.Children.Add(child);
+            Assert.Equal(cube.InternalId, Interop.Bridge.GetEntityParent(runtime.Context, child.InternalId));
         }
 
         [Fact]
-        public void EnvironmentControlsTheEnginesLightsAndFog()
+        public void StartedRuntimeResizesAndItsEnvironmentControlsTheEnginesLightsAndFog()
         {
-            using var runtime = TestRuntime.Start();
+            // A caller's handler on Initialized finds the scene and the environment ready.
+            using var runtime = new TestRuntime();
+            Camera camera = null;
+            runtime.Initialized += (sender, e) =>
+            {
+                camera = runtime.Scene.Camera;
+                runtime.Environment.HeadlightIntensity = 0.25f;
+            };
+            runtime.InitializeContext(IntPtr.Zero, 800, 600);
+            Assert.NotNull(camera);
             var environment = runtime.Environment;
 
+            ResizeEventArgs resized = null;
+            runtime.Resized += (sender, e) => resized = e;
+            runtime.Resize(1024, 768);
+            Assert.Equal(1024, resized.Width);
+            Assert.Equal(768, runtime.Height);
+
             Assert.False(environment.DirectionalLightEnabled);
-            environment.HeadlightIntensity = 0.25f;
             environment.FillLightColor = new Vector4(0, 1, 0, 1);
             environment.DirectionalLightDirection = new Vector3(0, 0, -1);
             environment.FillLightDirection = new Vector3(1, 0, 0);

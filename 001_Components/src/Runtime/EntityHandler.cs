@@ -46,8 +46,8 @@ namespace Lormemex.Cogs.Runtime
             {
                 GetComponentHandler(component)?.Attach(entity, component);
             }
-            entity.Components.ListChanged += (sender, args) => OnComponentsChanged(entity, args);
-            entity.Components.RemovedItem += (sender, args) => GetComponentHandler(args.Item)?.Detach(entity, args.Item);
+            entity.Components.ListChanged += OnComponentsChanged;
+            entity.Components.RemovedItem += OnComponentRemoved;
         }
 
         /// <summary>
@@ -55,19 +55,27 @@ namespace Lormemex.Cogs.Runtime
         /// </summary>
         public virtual void Remove(Entity entity, EntityRemovedEventArgs e)
         {
+            entity.Components.ListChanged -= OnComponentsChanged;
+            entity.Components.RemovedItem -= OnComponentRemoved;
             if (entity.InternalId != Entity.NoInternalId)
             {
                 runtime.DestroyEntity(entity);
             }
         }
 
-        private void OnComponentsChanged(Entity entity, ListChangedEventArgs e)
+        private void OnComponentsChanged(object sender, ListChangedEventArgs e)
         {
+            var entity = ((ComponentCollection)sender).Container;
             if (e.ListChangedType == ListChangedType.ItemAdded && entity.InternalId != Entity.NoInternalId)
             {
                 var component = entity.Components[e.NewIndex];
                 GetComponentHandler(component)?.Attach(entity, component);
             }
+        }
+
+        private void OnComponentRemoved(object sender, BindingListBase<Component>.RemovedItemEventArgs e)
+        {
+            GetComponentHandler(e.Item)?.Detach(((ComponentCollection)sender).Container, e.Item);
         }
 
         private ComponentHandler GetComponentHandler(Component component)

@@ -91,6 +91,7 @@ namespace Lormemex.Cogs.Runtime
         /// </summary>
         public GenericRuntime()
         {
+            environment = new CogsEnvironment(this);
             AddTypeHandler(new EntityHandler(this, ""), typeof(Entity));
 
             componentHandlers.Add(typeof(SceneComponent), new SceneComponentHandler(this, ComponentTypeMap.FieldNameMap, ComponentTypeMap.FieldTypeMap));
@@ -352,7 +353,6 @@ namespace Lormemex.Cogs.Runtime
             resources = new CogsResources(Context, this);
             scene = new CogsScene(Context, this);
             settings = new CogsSettings(Context, this);
-            environment = new CogsEnvironment(this);
             Services.Set(new Animation.AnimationManager(this));
 
             OnInitialized(EventArgs.Empty);
@@ -395,7 +395,7 @@ namespace Lormemex.Cogs.Runtime
         /// This should be called any time the render area is resized.
         /// It will cause a <see cref="Resized"/> event.
         /// </remarks>
-        internal void Resize(int Width, int Height)
+        protected internal void Resize(int Width, int Height)
         {
             width = Width;
             height = Height;
@@ -556,6 +556,7 @@ namespace Lormemex.Cogs.Runtime
             {
                 col.Clear();
                 RemoveEntityCollection(col);
+                entity.InternalSceneComponent.InternalProxyCollection = null;
             }
 
             if (!entity.IsProxy)

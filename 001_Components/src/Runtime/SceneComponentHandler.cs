@@ -34,7 +34,8 @@ namespace Lormemex.Cogs.Runtime
             if (sceneComponent.InternalProxyCollection == null)
             {
                 sceneComponent.InternalProxyCollection = runtime.CreateEntityCollection(entity.Name + ".Children");
-                sceneComponent.InternalChildren.ListChanged += (sender, e) => OnChildrenChanged(sceneComponent, e);
+                sceneComponent.InternalChildren.ListChanged -= OnChildrenChanged;
+                sceneComponent.InternalChildren.ListChanged += OnChildrenChanged;
             }
             // The children of entities that the engine made are read on first use.
             sceneComponent.HierarchyDirty = entity.IsProxy;
@@ -48,7 +49,8 @@ namespace Lormemex.Cogs.Runtime
                 return;
             }
             var sceneComponent = entity.GetComponent<SceneComponent>();
-            sceneComponent.InternalChildren.ListChanged += (sender, e) => OnChildrenChanged(sceneComponent, e);
+            sceneComponent.InternalChildren.ListChanged -= OnChildrenChanged;
+            sceneComponent.InternalChildren.ListChanged += OnChildrenChanged;
             SynchronizeEngine(sceneComponent);
         }
 
@@ -66,8 +68,9 @@ namespace Lormemex.Cogs.Runtime
             }
         }
 
-        private void OnChildrenChanged(SceneComponent sceneComponent, ListChangedEventArgs e)
+        private void OnChildrenChanged(object sender, ListChangedEventArgs e)
         {
+            var sceneComponent = ((ChildCollection)sender).Container;
             if (!sceneComponent.InternalUpdate && sceneComponent.Container?.InternalId != Entity.NoInternalId)
             {
                 SynchronizeEngine(sceneComponent);
@@ -138,6 +141,8 @@ namespace Lormemex.Cogs.Runtime
                     child = runtime.CreateEntityProxy(id, parent);
                     child.Parent = parent;
                     sceneComponent.InternalProxyCollection.Add(child);
+                    // The handler owns the proxies it makes: removing them destroys them.
+                    child.IsProxy = false;
                 }
                 children.Add(child);
             }

@@ -22,7 +22,7 @@ namespace Lormemex.Cogs.Runtime
     {
       this.context = context;
       this.runtime = runtime;
-      runtime.Initialized += (sender, ea) => Initialize();
+      Initialize();
     }
 
     /// <summary>
