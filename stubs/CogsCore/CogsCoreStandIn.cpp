@@ -18,6 +18,7 @@
 #include <stdexcept>
 #include <cctype>
 #include <string>
+#include <tuple>
 #include <vector>
 
 #define EXPORT extern "C" __attribute__((visibility("default")))
@@ -104,6 +105,7 @@ struct Entity
     std::vector<uint16_t> components;
     std::map<uint32_t, FieldValue> fields;
     std::vector<std::pair<uint16_t, MessageCallback>> messageCallbacks;
+    std::vector<size_t> assetEntities; // made by the AssetComponent's asset field
 };
 
 struct Mapping
@@ -137,7 +139,7 @@ struct Context
     float wheel = 0;
     std::set<std::string> dynamicTypes;
     std::map<std::string, int> messageIds;
-    std::vector<std::pair<size_t, int>> queuedMessages;
+    std::vector<std::tuple<size_t, uint16_t, int>> queuedMessages; // entity, component type, message
     std::map<int, Resource> resources;
     int nextResourceId = 1;
     std::vector<std::string> searchPaths;
@@ -323,12 +325,13 @@ int messageId(void* context, const std::string& name)
     return id;
 }
 
-void deliver(void* context, size_t entity, int message, void* data)
+void deliver(void* context, size_t entity, int message, void* data, int component = -1)
 {
     Entity* e = find(context, entity);
     if (!e) return;
     auto callbacks = e->messageCallbacks;
-    for (auto& cb : callbacks) cb.second(message, data);
+    for (auto& cb : callbacks)
+        if (component < 0 || cb.first == component) cb.second(message, data);
 }
 
 void broadcast(void* context, int message, size_t data)
@@ -869,7 +872,7 @@ EXPORT void destroyContext(void* context) { delete ctx(context); }
 
 EXPORT void clearContext(void* context)
 {
-    ctx(context)->entities.clear();
+    while (!ctx(context)->entities.empty()) removeEntity(context, ctx(context)->entities.begin()->first);
     ctx(context)->defaults.clear();
     ctx(context)->resources.clear();
 }
@@ -961,7 +964,8 @@ EXPORT void addComponent(void* context, size_t id, uint16_t component)
     addComponent(*e, component);
     auto& types = componentTypes();
     if (added && component < types.size() && ctx(context)->dynamicTypes.count(types[component].name)) {
-        ctx(context)->queuedMessages.push_back({ id, messageId(context, "Initialize") });
+        ctx(context)->queuedMessages.push_back({ id, component, messageId(context, "Initialize") });
+        if (ctx(context)->updateCallback) ctx(context)->updateCallback(ctx(context)->updateData);
     }
 }
 
@@ -1153,11 +1157,19 @@ EXPORT void setAssetField(void* c, size_t e, uint16_t comp, uint16_t f, int32_t 
 {
     setBytes(c, e, comp, f, KResource, &id, sizeof(id));
     auto& types = componentTypes();
+    Entity* entity = find(c, e);
+    if (!entity || comp >= types.size() || types[comp].name != "AssetComponent" || f != fieldId(comp, "asset")) return;
+    // The entities of the asset set before are replaced by those of this one.
+    std::vector<size_t> made;
+    made.swap(entity->assetEntities);
+    for (size_t old : made) removeEntity(c, old);
+    if (!made.empty()) fireHierarchyChange(c, e);
     auto resource = ctx(c)->resources.find(id);
-    if (comp < types.size() && types[comp].name == "AssetComponent" && f == fieldId(comp, "asset")
-        && resource != ctx(c)->resources.end() && resource->second.kind == "asset") {
-        instantiate(c, std::string(resource->second.bytes.begin(), resource->second.bytes.end()), e, resource->second.path);
-    }
+    if (resource == ctx(c)->resources.end() || resource->second.kind != "asset") return;
+    std::vector<size_t> before = entity->children;
+    instantiate(c, std::string(resource->second.bytes.begin(), resource->second.bytes.end()), e, resource->second.path);
+    for (size_t child : entity->children)
+        if (std::find(before.begin(), before.end(), child) == before.end()) entity->assetEntities.push_back(child);
 }
 
 // ---- Resources --------------------------------------------------------------------------------------
@@ -1522,7 +1534,7 @@ EXPORT bool render(void* context)
     Context* c = ctx(context);
     auto queued = c->queuedMessages;
     c->queuedMessages.clear();
-    for (auto& m : queued) deliver(context, m.first, m.second, nullptr);
+    for (auto& m : queued) deliver(context, std::get<0>(m), std::get<2>(m), nullptr, std::get<1>(m));
     broadcast(context, messageId(context, "Update"), 0);
     broadcast(context, messageId(context, "PostUpdate"), 0);
     c->wheel = 0;

@@ -25,6 +25,13 @@ namespace Lormemex.Cogs.Tests.Dynamic
         public override void EntityCreated(UIntPtr id) => Created.Add(id);
         public override void EntityDestroyed(UIntPtr id) => Destroyed.Add(id);
     }
+
+    /// <summary>
+    /// A second code-defined component type.
+    /// </summary>
+    public class OtherCountingComponent : CountingComponent
+    {
+    }
 }
 
 namespace Lormemex.Cogs.Tests
@@ -62,16 +69,19 @@ namespace Lormemex.Cogs.Tests
             scene.Remove(group);
             Assert.Equal(1, counter.CleanedUp);
 
-            // Added again, the entity attaches a later component once.
+            // Added again, the entity attaches a later component once; the engine asks for the frame that initialises it.
             scene.Add(group);
-            var later = group.Components.Create<CountingComponent>();
+            int requests = runtime.FrameRequests;
+            var later = group.Components.Create<OtherCountingComponent>();
+            Assert.Equal(requests + 1, runtime.FrameRequests);
             runtime.Render();
             Assert.Equal(1, later.Initialized);
             Assert.Equal(1, later.Updated);
+            Assert.Equal(2, counter.Initialized);
         }
 
         [Fact]
-        public void RemovingADynamicComponentCleansItUpAndSendMessageReachesIt()
+        public void RemovingADynamicComponentOrResettingCleansItUpAndSendMessageReachesIt()
         {
             using var runtime = StartWithCountingComponent();
             var group = runtime.CreateEntityCollection("Scene").CreateEntity<Group>();
@@ -85,6 +95,10 @@ namespace Lormemex.Cogs.Tests
             Assert.Equal(1, counter.CleanedUp);
             runtime.Render();
             Assert.Equal(1, counter.Updated);
+
+            var other = group.Components.Create<OtherCountingComponent>();
+            runtime.Reset();
+            Assert.Equal(1, other.CleanedUp);
         }
 
         [Fact]

@@ -35,6 +35,7 @@ namespace Lormemex.Cogs.Tests
             Assert.NotEqual(fromFile.ResourceId, fromPixels.ResourceId);
             Assert.Same(runtime.Resources, fromFile.Resources);
             Assert.Equal(new ResourceHandle[] { fromFile, fromPixels }, loaded);
+            Assert.True(runtime.Resources.LoadTexture(new Color[2 * 2], TextureFormat.R32G32B32A32Float, 2, 2).Loaded);
 
             var cube = runtime.CreateEntityCollection("Scene").CreateEntity<Cube>();
             cube.MaterialComponent.DiffuseMap = fromFile;
@@ -150,6 +151,10 @@ namespace Lormemex.Cogs.Tests
             holder.AssetComponent.Asset = asset;
             Assert.Same(asset, holder.AssetComponent.Asset);
             Assert.NotNull(holder.GetChild<Cube>("Box"));
+            holder.AssetComponent.Asset = asset;
+            Assert.Single(holder.FindAll<Cube>());
+            holder.AssetComponent.Asset = null;
+            Assert.Empty(holder.FindAll<Cube>());
         }
 
         [Fact]

@@ -9,6 +9,7 @@ namespace Lormemex.Cogs.Tests
 {
     /// <summary>
     /// The caller's part of a runtime, as a window toolkit would supply it, but synchronous: updates run at once.
+    /// It counts the frames requested outside <see cref="GenericRuntime.DisableUpdateTrigger"/>.
     /// Disposing it destroys its context.
     /// </summary>
     internal sealed class TestRuntime : GenericRuntime, IDisposable
@@ -17,7 +18,15 @@ namespace Lormemex.Cogs.Tests
 
         public override INavigationMode NavigationMode { get; set; }
 
-        public override void TriggerUpdate() { }
+        public int FrameRequests { get; private set; }
+
+        public override void TriggerUpdate()
+        {
+            if (!DisableUpdateTrigger)
+            {
+                FrameRequests++;
+            }
+        }
 
         public override void PerformUpdate(Action updateFunction) => updateFunction();
 

@@ -103,7 +103,7 @@ namespace Lormemex.Cogs.Runtime
       var pin = GCHandle.Alloc(data, GCHandleType.Pinned);
       try
       {
-        return LoadTexture(texture, pin.AddrOfPinnedObject(), System.Buffer.ByteLength(data), format, width, height, stride, flags);
+        return LoadTexture(texture, pin.AddrOfPinnedObject(), Marshal.SizeOf(data.GetType().GetElementType()) * data.Length, format, width, height, stride, flags);
       }
       finally
       {
