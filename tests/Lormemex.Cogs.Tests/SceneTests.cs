@@ -87,19 +87,29 @@ namespace Lormemex.Cogs.Tests
             };
 
             runtime.Scene.ViewAll();
+            AssertInView(false);
 
-            var view = new Matrix4();
-            Interop.ComponentFunctions.GetViewMatrix(runtime.Context, runtime.Scene.Camera.InternalId, ref view);
-            float tan = (float)System.Math.Tan(runtime.Scene.CameraFieldOfView / 2);
-            foreach (var cube in cubes)
+            runtime.Scene.ProjectionMode = ProjectionMode.Orthographic;
+            runtime.Scene.CameraViewportHeight = 1;
+            runtime.Scene.ViewAll();
+            AssertInView(true);
+
+            void AssertInView(bool orthographic)
             {
-                var p = cube.TransformComponent.Position;
-                float x = view.M11 * p.X + view.M21 * p.Y + view.M31 * p.Z + view.M41;
-                float y = view.M12 * p.X + view.M22 * p.Y + view.M32 * p.Z + view.M42;
-                float z = view.M13 * p.X + view.M23 * p.Y + view.M33 * p.Z + view.M43;
-                Assert.True(z < 0, $"{cube.Name} is behind the camera");
-                Assert.True(System.Math.Abs(y / z) <= tan, $"{cube.Name} is above or below the view");
-                Assert.True(System.Math.Abs(x / z) <= tan * runtime.Width / runtime.Height, $"{cube.Name} is beside the view");
+                var view = new Matrix4();
+                Interop.ComponentFunctions.GetViewMatrix(runtime.Context, runtime.Scene.Camera.InternalId, ref view);
+                float tan = (float)System.Math.Tan(runtime.Scene.CameraFieldOfView / 2);
+                foreach (var cube in cubes)
+                {
+                    var p = cube.TransformComponent.Position;
+                    float x = view.M11 * p.X + view.M21 * p.Y + view.M31 * p.Z + view.M41;
+                    float y = view.M12 * p.X + view.M22 * p.Y + view.M32 * p.Z + view.M42;
+                    float z = view.M13 * p.X + view.M23 * p.Y + view.M33 * p.Z + view.M43;
+                    float halfHeight = orthographic ? runtime.Scene.CameraViewportHeight / 2 : -z * tan;
+                    Assert.True(z < 0, $"{cube.Name} is behind the camera");
+                    Assert.True(System.Math.Abs(y) <= halfHeight, $"{cube.Name} is above or below the view");
+                    Assert.True(System.Math.Abs(x) <= halfHeight * runtime.Width / runtime.Height, $"{cube.Name} is beside the view");
+                }
             }
         }
 
@@ -166,15 +176,24 @@ namespace Lormemex.Cogs.Tests
             Assert.Equal(120, runtime.Scene.GetTrajectoryDepthAtPosition(well, new Vector3(120, 0, -98)), 3);
         }
 
-        private static void PlayToEnd(TestRuntime runtime, AnimationManager manager, Animation.Animation animation)
+        /// <summary>
+        /// Renders until the animation has ended, checking that each frame rendered while it plays asks for the next;
+        /// returns the number of frames.
+        /// </summary>
+        private static int PlayToEnd(TestRuntime runtime, AnimationManager manager, Animation.Animation animation)
         {
             manager.Play(animation);
             Assert.True(runtime.Scene.Animating);
             var watch = Stopwatch.StartNew();
+            int frames = 0;
             while (runtime.Scene.Animating && watch.Elapsed < TimeSpan.FromSeconds(5))
             {
+                int requests = runtime.FrameRequests;
                 runtime.Render();
+                frames++;
+                Assert.True(!runtime.Scene.Animating || runtime.FrameRequests > requests, "No frame was requested while animating.");
             }
+            return frames;
         }
 
         [Fact]
@@ -188,7 +207,10 @@ namespace Lormemex.Cogs.Tests
 
             var move = new CameraAnimation(scene) { Duration = 0.05 };
             move.End = new CameraState(new Vector3(0, -30, 10), Vector3.Zero);
-            PlayToEnd(runtime, manager, move);
+            int changes = 0;
+            scene.CameraChanged += (sender, e) => changes++;
+            manager.Play(move);
+            Assert.Equal(PlayToEnd(runtime, manager, move), changes);
             AssertNear(new Vector3(0, -30, 10), scene.CameraPosition);
             AssertNear(Vector3.Zero, CameraState.FromCurrentCamera(scene).Target);
 
@@ -214,7 +236,7 @@ namespace Lormemex.Cogs.Tests
         }
 
         [Fact]
-        public void FloatAnimationReachesItsEndWithEveryCurve()
+        public void FloatAndPropertyAnimationsReachTheirEndWithEveryCurve()
         {
             using var runtime = TestRuntime.Start();
             var manager = runtime.Services.Get<AnimationManager>();
@@ -231,6 +253,13 @@ namespace Lormemex.Cogs.Tests
                 Assert.True(initialized && done, curve.ToString());
                 Assert.Equal(10, values.Last(), 4);
             }
+
+            var lamp = runtime.CreateEntityCollection("Lamps").CreateEntity<Light>();
+            var dim = new PropertyAnimation<float>(lamp.LightComponent, "Intensity") { Start = 1, End = 0.2f, Duration = 0.02 };
+            dim.Update(0.5);
+            Assert.Equal(0.6f, lamp.LightComponent.Intensity, 5);
+            PlayToEnd(runtime, manager, dim);
+            Assert.Equal(0.2f, lamp.LightComponent.Intensity);
         }
     }
 }

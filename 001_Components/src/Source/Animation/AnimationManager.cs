@@ -9,7 +9,8 @@ namespace Lormemex.Cogs.Animation
     /// <summary>
     /// Plays animations: once a frame, before the runtime renders, each playing animation is updated with
     /// its time normalised to [0,1] over its <see cref="Animation.Duration"/> (in seconds) from its
-    /// <see cref="Animation.StartTime"/>. The runtime hands one out through its <see cref="GenericRuntime.Services"/>.
+    /// <see cref="Animation.StartTime"/>, in one batch of camera changes; after the frame has rendered, the next
+    /// one is requested while any animation plays. The runtime hands one out through its <see cref="GenericRuntime.Services"/>.
     /// </summary>
     public class AnimationManager : IDisposable
     {
@@ -21,6 +22,7 @@ namespace Lormemex.Cogs.Animation
         {
             this.runtime = runtime;
             runtime.PreRender += OnPreRender;
+            runtime.PostRender += OnPostRender;
         }
 
         /// <summary>
@@ -29,13 +31,16 @@ namespace Lormemex.Cogs.Animation
         public event EventHandler<AnimationCompletedEventArgs> AnimationCompleted;
 
         /// <summary>
-        /// Starts an animation now; it is initialized at once and updated from the next frame on.
+        /// Starts an animation now, or restarts it if it plays; it is initialized at once and updated from the next frame on.
         /// </summary>
         public void Play(Animation animation)
         {
             animation.StartTime = clock.Elapsed.TotalSeconds;
             animation.Init();
-            playing.Add(animation);
+            if (!playing.Contains(animation))
+            {
+                playing.Add(animation);
+            }
             SetAnimating();
             runtime.TriggerUpdate();
         }
@@ -55,6 +60,7 @@ namespace Lormemex.Cogs.Animation
         private void OnPreRender(object sender, EventArgs e)
         {
             double now = clock.Elapsed.TotalSeconds;
+            runtime.Scene.BeginCameraUpdate();
             foreach (var animation in playing.ToList())
             {
                 double time = animation.Duration > 0 ? (now - animation.StartTime) / animation.Duration : 1;
@@ -68,7 +74,12 @@ namespace Lormemex.Cogs.Animation
                 playing.Remove(animation);
                 AnimationCompleted?.Invoke(this, new AnimationCompletedEventArgs(animation));
             }
+            runtime.Scene.EndCameraUpdate();
             SetAnimating();
+        }
+
+        private void OnPostRender(object sender, EventArgs e)
+        {
             if (playing.Count > 0)
             {
                 runtime.TriggerUpdate();
@@ -83,6 +94,7 @@ namespace Lormemex.Cogs.Animation
         public void Dispose()
         {
             runtime.PreRender -= OnPreRender;
+            runtime.PostRender -= OnPostRender;
             playing.Clear();
         }
     }

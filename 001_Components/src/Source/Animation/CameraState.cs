@@ -103,8 +103,21 @@ namespace Lormemex.Cogs.Animation
             FocalDistance = length;
         }
 
-        public void ViewOrthographic(IScene scene, System.Collections.Generic.IEnumerable<Entity> entities)
+        public void ViewOrthographic(IScene scene, System.Collections.Generic.IEnumerable<Entity> entities, float viewportWidth = 0, float viewportHeight = 0)
         {
+            BoundingBox boundingBox = scene.CalculateBoundingBox(entities, new Vector3());
+            if (boundingBox.IsEmpty())
+            {
+                return;
+            }
+            View(boundingBox, viewportWidth, viewportHeight);
+
+            float aspect = 1;
+            if (viewportWidth > 0 && viewportHeight > 0)
+            {
+                aspect = viewportWidth / viewportHeight;
+            }
+            ViewportHeight = boundingBox.Size.Length / (aspect < 1.0f ? aspect : 1.0f);
         }
 
         public void SetOrientation(float horizontalAngle, float verticalAngle)

@@ -405,12 +405,20 @@ namespace Lormemex.Cogs.Runtime
     }
 
     /// <summary>
-    /// Places the camera, keeping its orientation, so that the entities are in view.
+    /// Places the camera, keeping its orientation, so that the entities are in view; in orthographic
+    /// projection it also sets the viewport height to frame them.
     /// </summary>
     public void View(IEnumerable<Entity> entities)
     {
       var state = CameraState.FromCurrentCamera(this);
-      state.View(this, entities, runtime.Width, runtime.Height);
+      if (ProjectionMode == ProjectionMode.Orthographic)
+      {
+        state.ViewOrthographic(this, entities, runtime.Width, runtime.Height);
+      }
+      else
+      {
+        state.View(this, entities, runtime.Width, runtime.Height);
+      }
       BeginCameraUpdate();
       state.SetCurrentCamera(this);
       EndCameraUpdate();
