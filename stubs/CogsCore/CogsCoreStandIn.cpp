@@ -974,10 +974,7 @@ EXPORT void removeComponent(void* context, size_t id, uint16_t component)
     Entity* e = find(context, id);
     if (!e) return;
     e->components.erase(std::remove(e->components.begin(), e->components.end(), component), e->components.end());
-    int cleanup = messageId(context, "Cleanup");
-    auto callbacks = e->messageCallbacks;
-    for (auto& cb : callbacks)
-        if (cb.first == component) cb.second(cleanup, nullptr);
+    deliver(context, id, messageId(context, "Cleanup"), nullptr, component);
     e->messageCallbacks.erase(std::remove_if(e->messageCallbacks.begin(), e->messageCallbacks.end(),
         [&](const std::pair<uint16_t, MessageCallback>& cb) { return cb.first == component; }), e->messageCallbacks.end());
 }

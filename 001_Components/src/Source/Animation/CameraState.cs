@@ -112,12 +112,8 @@ namespace Lormemex.Cogs.Animation
             }
             View(boundingBox, viewportWidth, viewportHeight);
 
-            float aspect = 1;
-            if (viewportWidth > 0 && viewportHeight > 0)
-            {
-                aspect = viewportWidth / viewportHeight;
-            }
-            ViewportHeight = boundingBox.Size.Length / (aspect < 1.0f ? aspect : 1.0f);
+            // The box fits the viewport as it fits the perspective view at the focal distance.
+            ViewportHeight = 2 * FocalDistance * (float)System.Math.Tan(FieldOfView / 2d);
         }
 
         public void SetOrientation(float horizontalAngle, float verticalAngle)
