@@ -149,6 +149,7 @@ namespace Lormemex.Cogs
 			foreach (var entity in this)
 			{
 				RemoveEntityFromScene(entity);
+				entity.Collection = null;
 			}
 
 			entities.Clear();

@@ -111,6 +111,16 @@ namespace Lormemex.Cogs.Tests
             var child = new Sphere();
             cube.SceneComponent.Children.Add(child);
             Assert.Equal(cube.InternalId, Interop.Bridge.GetEntityParent(runtime.Context, child.InternalId));
+
+            // A parent added again, and a child put back, get their children in the engine again.
+            var twig = new Cube { Name = "Twig" };
+            child.SceneComponent.Children.Add(twig);
+            scene.Remove(cube);
+            scene.Add(cube);
+            Assert.Equal(cube.InternalId, Interop.Bridge.GetEntityParent(runtime.Context, child.InternalId));
+            cube.SceneComponent.Children.Remove(child);
+            cube.SceneComponent.Children.Add(child);
+            Assert.Equal(child.InternalId, Interop.Bridge.GetEntityParent(runtime.Context, Interop.Bridge.GetEntityId(runtime.Context, "Twig")));
         }
 
         [Fact]
@@ -265,10 +275,13 @@ namespace Lormemex.Cogs.Tests
             Assert.Throws<ArgumentException>(() => runtime.WriteModel("model.glb", new Cube()));
 
             var scene = runtime.CreateEntityCollection("Scene");
-            scene.CreateEntity<Cube>();
+            var cube = scene.CreateEntity<Cube>();
             Assert.Throws<ArgumentException>(() => runtime.RemoveEntityCollection(scene));
             scene.Clear();
             runtime.RemoveEntityCollection(scene);
+            // A cleared entity is free to join another collection.
+            runtime.CreateEntityCollection("Other").Add(cube);
+            Assert.NotEqual(Entity.NoInternalId, cube.InternalId);
             Assert.Throws<ArgumentException>(() => runtime.RemoveEntityCollection(scene));
         }
     }

@@ -39,6 +39,10 @@ namespace Lormemex.Cogs.Runtime
             }
             // The children of entities that the engine made are read on first use.
             sceneComponent.HierarchyDirty = entity.IsProxy;
+            if (!entity.IsProxy && sceneComponent.InternalChildren.Count > 0)
+            {
+                SynchronizeEngine(sceneComponent);
+            }
         }
 
         public override void SetField<T>(Entity entity, int fieldId, T value)
