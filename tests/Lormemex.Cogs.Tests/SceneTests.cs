@@ -209,7 +209,6 @@ namespace Lormemex.Cogs.Tests
             move.End = new CameraState(new Vector3(0, -30, 10), Vector3.Zero);
             int changes = 0;
             scene.CameraChanged += (sender, e) => changes++;
-            manager.Play(move);
             Assert.Equal(PlayToEnd(runtime, manager, move), changes);
             AssertNear(new Vector3(0, -30, 10), scene.CameraPosition);
             AssertNear(Vector3.Zero, CameraState.FromCurrentCamera(scene).Target);
