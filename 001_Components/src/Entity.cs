@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime;
 using Lormemex.Cogs.Components;
 using Lormemex.Cogs.Design;
@@ -129,8 +130,8 @@ namespace Lormemex.Cogs
 
 			foreach (var child in sceneComponent.Children)
 			{
-				if (child.name == name)
-					return child as T;
+				if (child.name == name && child is T match)
+					return match;
 
 				var grandchild = child.GetChild<T>(name);
 				if (grandchild != null)
@@ -194,7 +195,7 @@ namespace Lormemex.Cogs
 
 		public static IEnumerable<T> FindAll<T>(this Entity entity) where T: Entity
 		{
-			return entity.GetComponent<SceneComponent>().AllChildren<T>();
+			return entity.GetComponent<SceneComponent>()?.AllChildren<T>() ?? Enumerable.Empty<T>();
 		}
 	}
 }

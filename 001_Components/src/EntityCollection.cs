@@ -144,6 +144,12 @@ namespace Lormemex.Cogs
 			base.RemoveItem(index);
 		}
 
+		protected override void SetItem(int index, Entity item)
+		{
+			RemoveItem(index);
+			InsertItem(index, item);
+		}
+
 		protected override void ClearItems()
 		{
 			foreach (var entity in this)

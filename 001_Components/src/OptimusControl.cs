@@ -48,9 +48,10 @@ namespace Lormemex.Cogs
 		public static IEnumerable<uint> GetGPUVendors()
 		{
 			var hardwareIdRegex = new Regex(@"VEN_(?<vendorId>[0-9A-F]{4})", RegexOptions.IgnoreCase);
-			ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_VideoController");
+			using ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_VideoController");
+			using ManagementObjectCollection objects = searcher.Get();
 
-			foreach (ManagementObject obj in searcher.Get())
+			foreach (ManagementObject obj in objects)
 			{
 				if (obj.Properties["PNPDeviceID"]?.Value is string deviceId)
 				{

@@ -71,6 +71,7 @@ namespace Lormemex.Cogs.Tests
             Assert.Same(cube, group.GetChild<Cube>("Box"));
             Assert.Same(cube, group.Find<Cube>());
             Assert.Equal(new Entity[] { sphere, cube }, group.FindAll<Entity>());
+            Assert.Empty(new Entity().FindAll<Entity>());
             Assert.Same(group, cube.Parent.Parent);
 
             // A second wrapper by name is a proxy of the same engine entity.
@@ -89,6 +90,12 @@ namespace Lormemex.Cogs.Tests
             Assert.True(runtime.LoadAssetFromString("{\"entities\":[{\"template\":\"Cube\",\"name\":\"Made\",\"components\":[],\"fields\":{},\"children\":[]}]}", group));
             group.SceneComponent.Children.Remove(group.GetChild<Cube>("Made"));
             Assert.Equal(Entity.NoInternalId, Interop.Bridge.GetEntityId(runtime.Context, "Made"));
+
+            // A scene component taken off its entity no longer reaches the engine.
+            var groupChildren = group.SceneComponent.Children;
+            group.Components.Remove(group.SceneComponent);
+            groupChildren.Add(new Cube { Name = "Loose" });
+            Assert.Equal(Entity.NoInternalId, Interop.Bridge.GetEntityId(runtime.Context, "Loose"));
         }
 
         [Fact]
@@ -105,6 +112,8 @@ namespace Lormemex.Cogs.Tests
             Assert.Equal(Entity.NoInternalId, Interop.Bridge.GetEntityId(runtime.Context, "Doomed"));
             Assert.Null(runtime.GetEntityFromId(id));
             Assert.Equal(Entity.NoInternalId, cube.InternalId);
+            cube.TransformComponent.Position = new Vector3(1, 2, 3);
+            Assert.Equal(new Vector3(1, 2, 3), cube.TransformComponent.Position);
 
             // Added again, it is created anew and parents new children.
             scene.Add(cube);

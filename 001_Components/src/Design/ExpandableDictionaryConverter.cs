@@ -21,7 +21,7 @@ namespace Lormemex.Cogs.Design
 
         static string GetDisplayName ( IList list, int index )
         {
-            return "[" + index.ToString () + "]  " + list [ index ].GetType ().Name;
+            return "[" + index.ToString () + "]  " + list [ index ]?.GetType ().Name;
         }
 
         public override AttributeCollection Attributes
@@ -69,7 +69,7 @@ namespace Lormemex.Cogs.Design
         {
             get
             {
-                return this.collection [ this.index ].GetType ();
+                return this.collection [ this.index ]?.GetType () ?? typeof ( object );
             }
         }
 

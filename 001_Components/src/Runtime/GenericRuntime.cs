@@ -863,6 +863,8 @@ namespace Lormemex.Cogs.Runtime
 
         public void SetField(Entity e, int extensionIndex, int componentIndex, int fieldId, ref Vector3 value, Vector3 newValue)
         {
+            value = newValue;
+
             if (!InvokeRequired)
             {
                 IndexedHandlers[extensionIndex][componentIndex].SetField(e, fieldId, newValue);

@@ -75,7 +75,7 @@ namespace Lormemex.Cogs.Runtime
         private void OnChildrenChanged(object sender, ListChangedEventArgs e)
         {
             var sceneComponent = ((ChildCollection)sender).Container;
-            if (!sceneComponent.InternalUpdate && sceneComponent.Container?.InternalId != Entity.NoInternalId)
+            if (!sceneComponent.InternalUpdate && sceneComponent.Container != null && sceneComponent.Container.InternalId != Entity.NoInternalId)
             {
                 SynchronizeEngine(sceneComponent);
             }

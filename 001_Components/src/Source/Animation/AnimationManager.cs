@@ -96,6 +96,7 @@ namespace Lormemex.Cogs.Animation
             runtime.PreRender -= OnPreRender;
             runtime.PostRender -= OnPostRender;
             playing.Clear();
+            SetAnimating();
         }
     }
 }

@@ -788,7 +788,7 @@ namespace Lormemex.Cogs.Animation
         public static double InOutElastic(double start, double end, double t)
         {
             double b = start;
-            double c = end;
+            double c = end - start;
             double d = 1;
 
             if ((t /= d / 2) == 2) return b + c;
@@ -804,7 +804,7 @@ namespace Lormemex.Cogs.Animation
         public static double InOutBack(double start, double end, double t)
         {
             double b = start;
-            double c = end;
+            double c = end - start;
             double d = 1;
 
             double s = 1.70158;

@@ -42,7 +42,7 @@ namespace Lormemex.Cogs
           }
           catch (ArgumentException)
           {
-            log.WarningFormat("Path invalid for {0}.", Path.Combine(path, dependency).ToString());
+            log.WarningFormat("Path invalid for {0} in {1}.", dependency, path);
           }
         }
 

@@ -33,6 +33,20 @@ namespace Lormemex.Cogs
             item.Runtime = Container.Runtime;
             base.InsertItem(index, item);
         }
+
+        protected override void RemoveItem(int index)
+        {
+            Component item = this[index];
+            base.RemoveItem(index);
+            item.Container = null;
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (var item in this)
+                item.Container = null;
+            base.ClearItems();
+        }
         #endregion
     }
 }
