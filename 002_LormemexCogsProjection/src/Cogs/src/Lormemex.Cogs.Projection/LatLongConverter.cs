@@ -18,9 +18,9 @@ namespace Lormemex.Cogs.Projection
         public static string LatitudeToDDMMpM(double latitude)
         {
             // determine N or S
-            string direction = (latitude > 0.0 ? "N" : "S");
-            // work with absolute value from here
-            latitude = System.Math.Abs(latitude);
+            string direction = (latitude >= 0.0 ? "N" : "S");
+            // work with absolute value from here, rounded to the last digit shown
+            latitude = RoundToShownDigit(latitude, 600.0);
             // take the integer part of our decimal degree
             string degrees = ((int)latitude).ToString("00", CultureInfo.InvariantCulture);
             // take the remainder part and multiply by 60.0, then round to 1 decimal
@@ -39,9 +39,9 @@ namespace Lormemex.Cogs.Projection
         public static string LongitudeToDDMMpM(double longitude)
         {
             // determine E or W
-            string direction = (longitude > 0.0 ? "E" : "W");
-            // work with absolute value from here
-            longitude = System.Math.Abs(longitude);
+            string direction = (longitude >= 0.0 ? "E" : "W");
+            // work with absolute value from here, rounded to the last digit shown
+            longitude = RoundToShownDigit(longitude, 600.0);
             // take the integer part of our decimal degree
             string degrees = ((int)longitude).ToString("000", CultureInfo.InvariantCulture);
             // take the remainder part and multiply by 60.0, then round to 1 decimal
@@ -59,9 +59,9 @@ namespace Lormemex.Cogs.Projection
         public static string LatitudeToDDMMpMMMM(double latitude)
         {
             // determine N or S
-            string direction = (latitude > 0.0 ? "N" : "S");
-            // work with absolute value from here
-            latitude = System.Math.Abs(latitude);
+            string direction = (latitude >= 0.0 ? "N" : "S");
+            // work with absolute value from here, rounded to the last digit shown
+            latitude = RoundToShownDigit(latitude, 600000.0);
             // take the integer part of our decimal degree
             string degrees = ((int)latitude).ToString("00", CultureInfo.InvariantCulture);
             // take the remainder part and multiply by 60.0, then round to 4 decimalsd
@@ -80,9 +80,9 @@ namespace Lormemex.Cogs.Projection
         public static string LongitudeToDDMMpMMMM(double longitude)
         {
             // determine E or W
-            string direction = (longitude > 0.0 ? "E" : "W");
-            // work with absolute value from here
-            longitude = System.Math.Abs(longitude);
+            string direction = (longitude >= 0.0 ? "E" : "W");
+            // work with absolute value from here, rounded to the last digit shown
+            longitude = RoundToShownDigit(longitude, 600000.0);
             // take the integer part of our decimal degree
             string degrees = ((int)longitude).ToString("000", CultureInfo.InvariantCulture);
             // take the remainder part and multiply by 60.0, then round to 4 decimals
@@ -101,9 +101,9 @@ namespace Lormemex.Cogs.Projection
         public static string LatitudeToDDMMSSpSSSS(double latitude)
         {
             // determine N or S
-            string direction = (latitude > 0.0 ? "N" : "S");
-            // work with absolute value from here
-            latitude = System.Math.Abs(latitude);
+            string direction = (latitude >= 0.0 ? "N" : "S");
+            // work with absolute value from here, rounded to the last digit shown
+            latitude = RoundToShownDigit(latitude, 36000000.0);
             // take the integer part of our decimal degree
             string striDegrees = ((int)latitude).ToString("00", CultureInfo.InvariantCulture);
             // minutes
@@ -126,9 +126,9 @@ namespace Lormemex.Cogs.Projection
         public static string LongitudeToDDMMSSpSSSS(double longitude)
         {
             // determine E or W
-            string direction = (longitude > 0.0 ? "E" : "W");
-            // work with absolute value from here
-            longitude = System.Math.Abs(longitude);
+            string direction = (longitude >= 0.0 ? "E" : "W");
+            // work with absolute value from here, rounded to the last digit shown
+            longitude = RoundToShownDigit(longitude, 36000000.0);
             // take the integer part of our decimal degree
             string striDegrees = ((int)longitude).ToString("000", CultureInfo.InvariantCulture);
             // minutes
@@ -151,9 +151,9 @@ namespace Lormemex.Cogs.Projection
         public static string LatitudeToDDdMMpMMMf(double latitude)
         {
             // determine N or S
-            string direction = (latitude > 0.0 ? "N" : "S");
-            // work with absolute value from here
-            latitude = System.Math.Abs(latitude);
+            string direction = (latitude >= 0.0 ? "N" : "S");
+            // work with absolute value from here, rounded to the last digit shown
+            latitude = RoundToShownDigit(latitude, 60000.0);
             // take the integer part of our decimal degree
             string striDegrees = ((int)latitude).ToString("00", CultureInfo.InvariantCulture);
             // take the remainder part and multiply by 60.0, then round to 3 decimalsd
@@ -173,9 +173,9 @@ namespace Lormemex.Cogs.Projection
         public static string LongitudeToDDdMMpMMMf(double longitude)
         {
             // determine E or W
-            string direction = (longitude > 0.0 ? "E" : "W");
-            // work with absolute value from here
-            longitude = System.Math.Abs(longitude);
+            string direction = (longitude >= 0.0 ? "E" : "W");
+            // work with absolute value from here, rounded to the last digit shown
+            longitude = RoundToShownDigit(longitude, 60000.0);
             // take the integer part of our decimal degree
             string striDegrees = ((int)longitude).ToString("000", CultureInfo.InvariantCulture);
             // take the remainder part and multiply by 60.0, then round to 3 decimalsd
@@ -194,9 +194,9 @@ namespace Lormemex.Cogs.Projection
         public static string LatitudeToDDdMMfSSpSi(double latitude)
         {
             // determine N or S
-            string direction = (latitude > 0.0 ? "N" : "S");
-            // work with absolute value from here
-            latitude = System.Math.Abs(latitude);
+            string direction = (latitude >= 0.0 ? "N" : "S");
+            // work with absolute value from here, rounded to the last digit shown
+            latitude = RoundToShownDigit(latitude, 36000.0);
             // take the integer part of our decimal degree
             string striDegrees = ((int)latitude).ToString("00", CultureInfo.InvariantCulture);
             // minute part
@@ -219,9 +219,9 @@ namespace Lormemex.Cogs.Projection
         public static string LongitudeToDDdMMfSSpSi(double longitude)
         {
             // determine E or W
-            string direction = (longitude > 0.0 ? "E" : "W");
-            // work with absolute value from here
-            longitude = System.Math.Abs(longitude);
+            string direction = (longitude >= 0.0 ? "E" : "W");
+            // work with absolute value from here, rounded to the last digit shown
+            longitude = RoundToShownDigit(longitude, 36000.0);
             // take the integer part of our decimal degree
             string striDegrees = ((int)longitude).ToString("000", CultureInfo.InvariantCulture);
             // minute part
@@ -261,12 +261,20 @@ namespace Lormemex.Cogs.Projection
 
         private static string SplitDegrees(double angle)
         {
-            angle = System.Math.Abs(angle);
+            angle = RoundToShownDigit(angle, 3600000.0);
             int deg = (int)System.Math.Floor(angle);
             double tAngle = (angle - deg) * 3600;
             int minutes = (int)System.Math.Floor(tAngle / 60.0);
             double seconds = System.Math.Round(tAngle % 60.0, 3);
             return deg.ToString() + "° " + minutes.ToString() + "' " + seconds.ToString(".000", CultureInfo.InvariantCulture) + "\"";
+        }
+
+        // Return the absolute value of a decimal degree value rounded to whole units of the last digit shown
+        // (unitsPerDegree), a quarter unit up, so that no part rounds up to 60 and no whole part is cut short
+        private static double RoundToShownDigit(double angle, double unitsPerDegree)
+        {
+            double result = (System.Math.Round(System.Math.Abs(angle) * unitsPerDegree, MidpointRounding.AwayFromZero) + 0.25) / unitsPerDegree;
+            return result;
         }
 
         // Return the minutes part (drop degrees) of a decimal degree value
