@@ -43,7 +43,7 @@ namespace Lormemex.Cogs
 
         protected override void ClearItems()
         {
-            foreach (var item in this)
+            foreach (Component item in this)
                 item.Container = null;
             base.ClearItems();
         }
