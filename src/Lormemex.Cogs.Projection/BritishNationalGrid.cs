@@ -63,8 +63,8 @@ namespace Lormemex.Cogs.Projection
         }
 
         private static double scaleFactor = 0.99960127170;
-        private static double originTheta = 49.0;
-        private static double originDelta = -2.0;
+        private static double originLatitude = 49.0;
+        private static double originLongitude = -2.0;
         // Easting and northings are given as 0 at the true origin.
         // However, this would lead to negative grid references so we set it to have an offset.
         // So in this implementation, a TG reference of 0/0 would be 400km,-100km
@@ -76,10 +76,10 @@ namespace Lormemex.Cogs.Projection
 
         public static Vector3D ProjTest()
         {
-            double lat = BritishNationalGrid.DegMinSecToDecimal(52.0, 39.0, 27.2531);
-            double lon = BritishNationalGrid.DegMinSecToDecimal(1.0, 43.0, 4.5177);
+            double lat = DegMinSecToDecimal(52.0, 39.0, 27.2531);
+            double lon = DegMinSecToDecimal(1.0, 43.0, 4.5177);
 
-            return Project(new Vector3D(lon, lat, 0.0), BritishNationalGrid.Datum.OSGB36);
+            return Project(new Vector3D(lon, lat, 0.0), Datum.OSGB36);
         }
 
 
@@ -95,16 +95,16 @@ namespace Lormemex.Cogs.Projection
         public static void DecimalToDegMinSec(double dec, out double degrees, out double minutes, out double seconds)
         {            
             //Remainders of our input without whole values
-            double sec = System.Math.IEEERemainder(dec, 1.0);
-            if (sec < 0) sec += 1.0;
-            degrees = dec - sec;
+            double degreeFraction = System.Math.IEEERemainder(dec, 1.0);
+            if (degreeFraction < 0) degreeFraction += 1.0;
+            degrees = dec - degreeFraction;
 
             //convert seconds to minutes
-            double tSec = System.Math.IEEERemainder(sec, 1.0 / 60.0);
-            if (tSec < 0) tSec += 1.0 / 60.0;
+            double minuteFraction = System.Math.IEEERemainder(degreeFraction, 1.0 / 60.0);
+            if (minuteFraction < 0) minuteFraction += 1.0 / 60.0;
 
-            minutes=(sec-tSec)*60.0;
-            seconds=tSec *3600;
+            minutes=(degreeFraction-minuteFraction)*60.0;
+            seconds=minuteFraction *3600;
         }
 
         #region Projection
@@ -119,14 +119,14 @@ namespace Lormemex.Cogs.Projection
             double a = datum.ellipsoid.a, b = datum.ellipsoid.b;
             double eSq = (a * a - b * b) / (a * a);
 
-            double phiO = DegreesToRadians(originTheta);
-            double lamO = DegreesToRadians(originDelta);
+            double phiO = DegreesToRadians(originLatitude);
+            double lamO = DegreesToRadians(originLongitude);
 
             double F0 = scaleFactor;
 
             double n = (a - b) / (a + b);
-            double n1 = n * n;
-            double n2 = n * n * n;
+            double n2 = n * n;
+            double n3 = n * n * n;
 
             double v = a * F0 * System.Math.Pow((1 - eSq * System.Math.Sin(lat) * System.Math.Sin(lat)), (-0.5));
             double p = a * F0 * (1 - eSq) * System.Math.Pow((1 - eSq * System.Math.Sin(lat) * System.Math.Sin(lat)), (-1.5));
@@ -134,10 +134,10 @@ namespace Lormemex.Cogs.Projection
             double etaSq = v / p - 1.0;
 
             double M = b * F0 * (
-                                (1.0 + n + (5.0 / 4.0) * n1 + (5.0 / 4.0) * n2) * (lat - phiO) -
-                                (3.0 * n + 3.0 * n * n + (21.0 / 8.0) * n2) * (System.Math.Sin(lat - phiO) * System.Math.Cos(lat + phiO)) +
-                                ((15.0 / 8.0) * n1 + (15.0 / 8.0) * n2) * (System.Math.Sin(2.0 * (lat - phiO)) * System.Math.Cos(2.0 * (lat + phiO))) -
-                                (35.0 / 24.0) * n2 * (System.Math.Sin(3.0 * (lat - phiO)) * System.Math.Cos(3.0 * (lat + phiO)))
+                                (1.0 + n + (5.0 / 4.0) * n2 + (5.0 / 4.0) * n3) * (lat - phiO) -
+                                (3.0 * n + 3.0 * n * n + (21.0 / 8.0) * n3) * (System.Math.Sin(lat - phiO) * System.Math.Cos(lat + phiO)) +
+                                ((15.0 / 8.0) * n2 + (15.0 / 8.0) * n3) * (System.Math.Sin(2.0 * (lat - phiO)) * System.Math.Cos(2.0 * (lat + phiO))) -
+                                (35.0 / 24.0) * n3 * (System.Math.Sin(3.0 * (lat - phiO)) * System.Math.Cos(3.0 * (lat + phiO)))
                                 ) + N0;
 
 
@@ -181,11 +181,11 @@ namespace Lormemex.Cogs.Projection
             double eSq = (a * a - b * b) / (a * a);
 
             double n = (a - b) / (a + b);
-            double n1 = n * n;
-            double n2 = n * n * n;
+            double n2 = n * n;
+            double n3 = n * n * n;
 
-            double phiO = DegreesToRadians(originTheta); // 49.0
-            double lamO = DegreesToRadians(originDelta);// -2.0
+            double phiO = DegreesToRadians(originLatitude); // 49.0
+            double lamO = DegreesToRadians(originLongitude);// -2.0
 
             // first estimation
             double lat = phiO;
@@ -196,10 +196,10 @@ namespace Lormemex.Cogs.Projection
 
                 lat = ((N - N0 - ddM) / (a * F0)) + lat;
                 ddM = b*F0 * (
-                        (1.0 + n + (5.0 / 4.0) * n1 + (5.0 / 4.0) * n2) * (lat - phiO) -
-                        (3.0 * n + 3.0 * n * n + (21.0 / 8.0) * n2) * (System.Math.Sin(lat - phiO) * System.Math.Cos(lat + phiO)) +
-                        ((15.0 / 8.0) * n1 + (15.0 / 8.0) * n2) * (System.Math.Sin(2.0 * (lat - phiO)) * System.Math.Cos(2.0 * (lat + phiO))) -
-                        (35.0 / 24.0) * n2 * (System.Math.Sin(3.0 * (lat - phiO)) * System.Math.Cos(3.0 * (lat + phiO)))
+                        (1.0 + n + (5.0 / 4.0) * n2 + (5.0 / 4.0) * n3) * (lat - phiO) -
+                        (3.0 * n + 3.0 * n * n + (21.0 / 8.0) * n3) * (System.Math.Sin(lat - phiO) * System.Math.Cos(lat + phiO)) +
+                        ((15.0 / 8.0) * n2 + (15.0 / 8.0) * n3) * (System.Math.Sin(2.0 * (lat - phiO)) * System.Math.Cos(2.0 * (lat + phiO))) -
+                        (35.0 / 24.0) * n3 * (System.Math.Sin(3.0 * (lat - phiO)) * System.Math.Cos(3.0 * (lat + phiO)))
                         );
             } while (System.Math.Abs(N - N0 - ddM) >= 0.01); // delta m is less than 0.01m
 
@@ -254,7 +254,7 @@ namespace Lormemex.Cogs.Projection
             DecimalToDegMinSec(tmp.Y, out Latd, out Latm, out Lats);
             DecimalToDegMinSec(tmp.X, out Lond, out Lonm, out Lons);
 
-            return Project(new Vector3D(tmp.X, tmp.Y, tmp.Z), BritishNationalGrid.Datum.OSGB36);
+            return Project(tmp, Datum.OSGB36);
         }
 
         public static Vector3D Wgs84ToOsgb36(Vector3D position)
@@ -359,14 +359,14 @@ namespace Lormemex.Cogs.Projection
         {
             if (IgnoreProjectionZ)
             {
-                var wgs84 = Wgs84ToOsgb36(new Vector3D(position.X, position.Y, 0));
+                var osgb36 = Wgs84ToOsgb36(new Vector3D(position.X, position.Y, 0));
 
-                return Project(new Vector3D(wgs84.X, wgs84.Y, position.Z), Datum.OSGB36);
+                return Project(new Vector3D(osgb36.X, osgb36.Y, position.Z), Datum.OSGB36);
             }
 
-            var projected = Wgs84ToOsgb36(new Vector3D(position.X, position.Y, position.Z));
+            var osgb36LatLong = Wgs84ToOsgb36(position);
 
-            return Project(new Vector3D(projected.X, projected.Y, projected.Z), Datum.OSGB36);
+            return Project(osgb36LatLong, Datum.OSGB36);
         }
 
         public static Vector3D Osgb36ProjectedToWgs84(Vector3D position)
@@ -379,7 +379,7 @@ namespace Lormemex.Cogs.Projection
                 return new Vector3D(output.X, output.Y, position.Z);
             }
 
-            var unproj = Unproject(new Vector3D(position.X, position.Y, position.Z), Datum.OSGB36);
+            var unproj = Unproject(position, Datum.OSGB36);
             return Osgb36ToWgs84(unproj);
         }
     }
