@@ -64,7 +64,7 @@ namespace Lormemex.Cogs.Projection
             latitude = RoundToShownDigit(latitude, 600000.0);
             // take the integer part of our decimal degree
             string degrees = ((int)latitude).ToString("00", CultureInfo.InvariantCulture);
-            // take the remainder part and multiply by 60.0, then round to 4 decimalsd
+            // take the remainder part and multiply by 60.0, then round to 4 decimals
             double minutes = System.Math.Round(MinutesInDegrees(latitude), 4);
             // turn into string
             string striMinutes = minutes.ToString("00.0000", CultureInfo.InvariantCulture);
@@ -108,7 +108,7 @@ namespace Lormemex.Cogs.Projection
             string striDegrees = ((int)latitude).ToString("00", CultureInfo.InvariantCulture);
             // minutes
             double minutes = MinutesInDegrees(latitude);
-            // Seconds, round to 4 decimalsd
+            // Seconds, round to 4 decimals
             double seconds = System.Math.Round(SecondsInDegrees(latitude), 4);
             // cast to int and convert to string
             string striMinutes = ((int)minutes).ToString("00", CultureInfo.InvariantCulture);
@@ -133,7 +133,7 @@ namespace Lormemex.Cogs.Projection
             string striDegrees = ((int)longitude).ToString("000", CultureInfo.InvariantCulture);
             // minutes
             double minutes = MinutesInDegrees(longitude);
-            // Seconds, round to 4 decimalsd
+            // Seconds, round to 4 decimals
             double seconds = System.Math.Round(SecondsInDegrees(longitude), 4);
             // cast to int and convert to string
             string striMinutes = ((int)minutes).ToString("00", CultureInfo.InvariantCulture);
@@ -156,7 +156,7 @@ namespace Lormemex.Cogs.Projection
             latitude = RoundToShownDigit(latitude, 60000.0);
             // take the integer part of our decimal degree
             string striDegrees = ((int)latitude).ToString("00", CultureInfo.InvariantCulture);
-            // take the remainder part and multiply by 60.0, then round to 3 decimalsd
+            // take the remainder part and multiply by 60.0, then round to 3 decimals
             double minutes = System.Math.Round(MinutesInDegrees(latitude), 3);
             // turn into string
             string striMinutes = minutes.ToString("00.000", CultureInfo.InvariantCulture);
@@ -178,7 +178,7 @@ namespace Lormemex.Cogs.Projection
             longitude = RoundToShownDigit(longitude, 60000.0);
             // take the integer part of our decimal degree
             string striDegrees = ((int)longitude).ToString("000", CultureInfo.InvariantCulture);
-            // take the remainder part and multiply by 60.0, then round to 3 decimalsd
+            // take the remainder part and multiply by 60.0, then round to 3 decimals
             double minutes = System.Math.Round(MinutesInDegrees(longitude), 3);
             // turn into string
             string striMinutes = minutes.ToString("00.000", CultureInfo.InvariantCulture);
@@ -273,23 +273,20 @@ namespace Lormemex.Cogs.Projection
         // (unitsPerDegree), a quarter unit up, so that no part rounds up to 60 and no whole part is cut short
         private static double RoundToShownDigit(double angle, double unitsPerDegree)
         {
-            double result = (System.Math.Round(System.Math.Abs(angle) * unitsPerDegree, MidpointRounding.AwayFromZero) + 0.25) / unitsPerDegree;
-            return result;
+            return (System.Math.Round(System.Math.Abs(angle) * unitsPerDegree, MidpointRounding.AwayFromZero) + 0.25) / unitsPerDegree;
         }
 
         // Return the minutes part (drop degrees) of a decimal degree value
         private static double MinutesInDegrees(double angle)
         {
-            double result = (angle - System.Math.Truncate(angle)) * 60.0;
-            return result;
+            return (angle - System.Math.Truncate(angle)) * 60.0;
         }
 
         // Return the seconds part (drop degrees and minutes) of a decimal degree value
         private static double SecondsInDegrees(double angle)
         {
             double minutes = MinutesInDegrees(angle);
-            double result = (minutes - System.Math.Truncate(minutes)) * 60.0;
-            return result;
+            return (minutes - System.Math.Truncate(minutes)) * 60.0;
         }
     }
 }

@@ -102,7 +102,7 @@ namespace Lormemex.Cogs.Projection
             // Setup Spherical Mercator
             else if (spatialReferenceId == 900913)
             {
-                // Google Spherical Mercator coodinate system is 3857
+                // Google Spherical Mercator coordinate system is 3857
                 spatialReferenceId = 3857;
             }
             // Setup using WKT from the SRID reader
