@@ -11,7 +11,7 @@ namespace Lormemex.Cogs
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class Component
     {
-        #region Constructiors
+        #region Constructors
         public Component()
         {
         }

@@ -195,8 +195,8 @@ namespace Lormemex.Cogs
           var materialInstances = (propertyValue as MaterialInstanceHandle[]);
           for (int index = 0; index < 16; index++)
           {
-            var materialInstance_ = materialInstances != null && index < materialInstances.Length ? materialInstances[index] : null;
-            Interop.ResourceFunctions.SetMaterialInstanceArrayField(context, entityId, componentId, fieldId, materialInstance_?.ResourceId ?? NoResourceId, index);
+            var item = materialInstances != null && index < materialInstances.Length ? materialInstances[index] : null;
+            Interop.ResourceFunctions.SetMaterialInstanceArrayField(context, entityId, componentId, fieldId, item?.ResourceId ?? NoResourceId, index);
           }
           break;
         case FieldTypes.Extension:

@@ -106,11 +106,11 @@ namespace Lormemex.Cogs
 
 			UpdateParentTransform();
 
-			Vector3d practicalPosition = coordinateCreator(finalPosition);
+			Vector3d coordinates = coordinateCreator(finalPosition);
 			for (int i = 0; i < entities.Length; ++i)
 			{
 				var tc = entities[i].GetComponent<TransformComponent>();
-				tc.Coordinates = practicalPosition;
+				tc.Coordinates = coordinates;
 				tc.Rotation = finalOrientation;
 			}
 
@@ -119,7 +119,7 @@ namespace Lormemex.Cogs
 				frames[i].Update();
 			}
 
-			OnUpdated(new PositionAndOrientationEventArgs(practicalPosition, finalOrientation));
+			OnUpdated(new PositionAndOrientationEventArgs(coordinates, finalOrientation));
 		}
 
 		public void EndUpdate()

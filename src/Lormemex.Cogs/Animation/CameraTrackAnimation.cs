@@ -109,8 +109,8 @@ namespace Lormemex.Cogs.Animation
                 return;
             }
 
-            double beginTime = (double)entry1.Time / Duration;
-            double endTime = (double)entry2.Time / Duration;
+            double beginTime = entry1.Time / Duration;
+            double endTime = entry2.Time / Duration;
 
             double factor = (time - beginTime) / (endTime - beginTime);
 
@@ -154,18 +154,18 @@ namespace Lormemex.Cogs.Animation
 
         private double CatmullRom(double p0, double p1, double p2, double p3, double t)
         {
-            double t1 = System.Math.Pow(t, 3);
+            double t3 = System.Math.Pow(t, 3);
             double t2 = System.Math.Pow(t, 2);
 
-            return 0.5 * (2 * p1 + (-p0 + p2) * t + (2 * p0 - 5 * p1 + 4 * p2 - p3) * t2 + (-p0 + 3 * p1 - 3 * p2 + p3) * t1);
+            return 0.5 * (2 * p1 + (-p0 + p2) * t + (2 * p0 - 5 * p1 + 4 * p2 - p3) * t2 + (-p0 + 3 * p1 - 3 * p2 + p3) * t3);
         }
 
         private Vector3 CatmullRom(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
         {
-            float t1 = (float)System.Math.Pow(t, 3);
+            float t3 = (float)System.Math.Pow(t, 3);
             float t2 = (float)System.Math.Pow(t, 2);
 
-            return 0.5f * (2 * p1 + (-p0 + p2) * t + (2 * p0 - 5 * p1 + 4 * p2 - p3) * t2 + (-p0 + 3 * p1 - 3 * p2 + p3) * t1);
+            return 0.5f * (2 * p1 + (-p0 + p2) * t + (2 * p0 - 5 * p1 + 4 * p2 - p3) * t2 + (-p0 + 3 * p1 - 3 * p2 + p3) * t3);
         }
     }
 }

@@ -65,10 +65,10 @@ namespace Lormemex.Cogs.Runtime
 
     public float InputTriggerKeyChar(char ch, double timestamp_ms)
     {
-      var byteArr = Encoding.Unicode.GetBytes(ch.ToString());
-      var convByteArr = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, byteArr);
+      var unicodeBytes = Encoding.Unicode.GetBytes(ch.ToString());
+      var utf8Bytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, unicodeBytes);
 
-      return Interop.Bridge.InputTriggerKeyChar(context, Cogs.Entity.NoInternalId, Encoding.Default.GetString(convByteArr), timestamp_ms);
+      return Interop.Bridge.InputTriggerKeyChar(context, Cogs.Entity.NoInternalId, Encoding.Default.GetString(utf8Bytes), timestamp_ms);
     }
   }
 }

@@ -54,10 +54,10 @@ namespace Lormemex.Cogs.Runtime
 
         private static Bridge.LoggerCallback loggerCallback = Logger.LoggerCallback;
         private static Bridge.FileLineLoggerCallback fileLoggerCallback = Logger.FileLoggerCallback;
-        private static Bridge.ReadbackCallback readBackCallBack = ReadbackCallback;
+        private static Bridge.ReadbackCallback readbackCallback = ReadbackCallback;
         private static bool loggedReadbackCallbackFail = false;
 
-        private Dictionary<UIntPtr, Entity> entitiesByid = new Dictionary<UIntPtr, Entity>();
+        private Dictionary<UIntPtr, Entity> entitiesById = new Dictionary<UIntPtr, Entity>();
 
         static GenericRuntime()
         {
@@ -344,7 +344,7 @@ namespace Lormemex.Cogs.Runtime
 
             ResourceFunctions.SetHierarchyChangeCallback(context, hierarchyChangeCallback);
 
-            Bridge.SetReadbackCallback(context, readBackCallBack);
+            Bridge.SetReadbackCallback(context, readbackCallback);
 
             Bridge.SetUpdateCallback(context, needsUpdateCallback, context);
 
@@ -533,14 +533,14 @@ namespace Lormemex.Cogs.Runtime
             if (entity.IsProxy)
             {
                 // Only add if not adopted
-                if (!entitiesByid.ContainsKey(entity.InternalId))
+                if (!entitiesById.ContainsKey(entity.InternalId))
                 {
-                    entitiesByid.Add(entity.InternalId, entity);
+                    entitiesById.Add(entity.InternalId, entity);
                 }
             }
             else
             {
-                entitiesByid.Add(entity.InternalId, entity);
+                entitiesById.Add(entity.InternalId, entity);
             }
         }
 
@@ -564,7 +564,7 @@ namespace Lormemex.Cogs.Runtime
                 // Only destroy native entity if not a proxy
                 Bridge.DestroyEntity(Context, entity.InternalId);
             }
-            entitiesByid.Remove(entity.InternalId);
+            entitiesById.Remove(entity.InternalId);
 
             entity.InternalId = Entity.NoInternalId;
             entity.ParentId = Entity.NoInternalId;
@@ -723,7 +723,7 @@ namespace Lormemex.Cogs.Runtime
 
         private Entity GetEntityById(UIntPtr entityId)
         {
-            entitiesByid.TryGetValue(entityId, out var entity);
+            entitiesById.TryGetValue(entityId, out var entity);
             return entity;
         }
 
@@ -797,7 +797,7 @@ namespace Lormemex.Cogs.Runtime
             }
 
 
-            entitiesByid[entityId] = entity;
+            entitiesById[entityId] = entity;
             entity.IsProxy = !takeOwnership && entity.IsProxy;
             return entity;
         }
@@ -828,7 +828,7 @@ namespace Lormemex.Cogs.Runtime
         }
 
 
-        #region MAppedbridge
+        #region Mapped bridge
 
         private List<List<ComponentHandler>> indexedHandlers = new List<List<ComponentHandler>>();
 
@@ -897,7 +897,7 @@ namespace Lormemex.Cogs.Runtime
 
         public override Entity GetEntityFromId(UIntPtr id)
         {
-            entitiesByid.TryGetValue(id, out var entity);
+            entitiesById.TryGetValue(id, out var entity);
             return entity;
         }
 
@@ -906,7 +906,7 @@ namespace Lormemex.Cogs.Runtime
             ClearingContext = true;
             try
             {
-                entitiesByid.Clear();
+                entitiesById.Clear();
                 entityCollections.Clear();
                 scene.Origin = Vector3d.Zero;
                 Bridge.ClearContext(context);
