@@ -252,7 +252,7 @@ namespace Lormemex.Cogs.Runtime
         /// </remarks>
         public override bool LoadAsset(string fileName, Entity entity, AssetLoadFlags flags = AssetLoadFlags.None)
         {
-            return Bridge.LoadAsset(context, fileName, entity != null ? entity.InternalId : UIntPtr.Zero - 1, (int)flags);
+            return Bridge.LoadAsset(context, fileName, entity != null ? entity.InternalId : Entity.NoInternalId, (int)flags);
         }
 
         /// <summary>
@@ -265,7 +265,7 @@ namespace Lormemex.Cogs.Runtime
         /// <see cref="AssetLoadFlags"/>
         public override bool LoadAssetFromString(string contents, Entity root = null, AssetLoadFlags flags = AssetLoadFlags.None)
         {
-            return Bridge.LoadAssetFromString(context, contents, root != null ? root.InternalId : UIntPtr.Zero - 1, (int)flags);
+            return Bridge.LoadAssetFromString(context, contents, root != null ? root.InternalId : Entity.NoInternalId, (int)flags);
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace Lormemex.Cogs.Runtime
         /// <returns></returns>
         public override bool WriteAsset(string fileName, Entity entity, AssetWriteFlags flags = AssetWriteFlags.None)
         {
-            return Bridge.WriteAsset(context, fileName, entity != null ? entity.InternalId : UIntPtr.Zero - 1, (int)flags);
+            return Bridge.WriteAsset(context, fileName, entity != null ? entity.InternalId : Entity.NoInternalId, (int)flags);
         }
 
         /// <summary>
