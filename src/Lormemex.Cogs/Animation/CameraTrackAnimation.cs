@@ -6,7 +6,7 @@ using Lormemex.Cogs.Math;
 namespace Lormemex.Cogs.Animation
 {
     /// <summary>
-    /// TargetEntry class to hold camera target infomation for CameraTrackAnimation class.
+    /// TargetEntry class to hold camera target information for CameraTrackAnimation class.
     /// </summary>
     public class TargetEntry
     {

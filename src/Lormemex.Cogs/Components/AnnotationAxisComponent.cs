@@ -88,7 +88,7 @@ namespace Lormemex.Cogs.Components
         }
 
         /// <summary>
-        /// Gets or sets the distance. Note anchor offsets are only applied once. If you need continous update use
+        /// Gets or sets the distance. Note anchor offsets are only applied once. If you need continuous update use
         /// relative position offsets.
         /// </summary>
         /// <value>

@@ -48,7 +48,7 @@ namespace Lormemex.Cogs.Components
         }
 
         /// <summary>
-        /// Get or set the Entitys <see cref="OverlayComponent.PositionMode"/> 
+        /// Get or set the Entity's <see cref="OverlayComponent.PositionMode"/> 
         /// </summary>
         public PositionMode PositionMode
         {
@@ -57,7 +57,7 @@ namespace Lormemex.Cogs.Components
         }
 
         /// <summary>
-        /// Get or set the Entitys <see cref="OverlayComponent.BlendMode"/> 
+        /// Get or set the Entity's <see cref="OverlayComponent.BlendMode"/> 
         /// </summary>
         public BlendMode BlendMode
         {

@@ -102,7 +102,7 @@ namespace Lormemex.Cogs.Components
         /// Enumerates all recursive children of this Entity and return a collection off entities of the input type. 
         /// </summary>
         /// <typeparam name="T"></typeparam>
-        /// <returns>Return a sequence of Entities that matche the input type that are children or grand-children of this Entity.</returns>
+        /// <returns>Return a sequence of Entities that match the input type that are children or grand-children of this Entity.</returns>
         public IEnumerable<T> AllChildren<T>() where T : class
         {
             // Note: Do NOT call Children.OfType<T> as that allocates a List<Entity> that track

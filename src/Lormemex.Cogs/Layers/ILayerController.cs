@@ -35,7 +35,7 @@ namespace Lormemex.Cogs.Layers
         /// <summary>
         /// Sets the visibility of an entity in this controller.
         /// </summary>
-        /// <param name="entity">Entity to set visility for.</param>
+        /// <param name="entity">Entity to set visibility for.</param>
         /// <param name="visible">Bool determining visibility, where true means visible.</param>
         void SetEntityVisibility(Entity entity, bool visible);
 
@@ -49,14 +49,14 @@ namespace Lormemex.Cogs.Layers
         /// <summary>
         /// Sets the visibility of a layer in this controller.
         /// </summary>
-        /// <param name="layer">Layer to set visility for.</param>
+        /// <param name="layer">Layer to set visibility for.</param>
         /// <param name="visible">Bool determining visibility, where true means visible.</param>
         void SetLayerVisibility(Layer layer, bool visible);
 
         /// <summary>
         /// Sets the visibility of a layer in this controller.
         /// </summary>
-        /// <param name="key">Unique key representing the layer, whose vislbility should be changed.</param>
+        /// <param name="key">Unique key representing the layer, whose visibility should be changed.</param>
         /// <param name="visible">Bool determining visibility, where true means visible.</param>
         void SetLayerVisibility(string key, bool visible);
 

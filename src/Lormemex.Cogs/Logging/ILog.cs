@@ -12,10 +12,10 @@ namespace Lormemex.Cogs.Logging
         void Trace(string message);
 
         /// <summary>
-        /// Trace a message, inlcuding file informaiton.
+        /// Trace a message, including file information.
         /// </summary>
         /// <param name="fileName">Name of file that traced the message.</param>
-        /// <param name="lineNumber">Line number in file from which the trace orginated.</param>
+        /// <param name="lineNumber">Line number in file from which the trace originated.</param>
         /// <param name="message">Message to be traced.</param>
         void Trace(string fileName, int lineNumber, string message);
 

@@ -15,7 +15,7 @@ namespace Lormemex.Cogs.Runtime
     /// </summary>
     /// <remarks>
     /// This normally only one instance of this class in any given environment, but it is
-    /// theoretically possible to have more than one, in which case they will be entierly 
+    /// theoretically possible to have more than one, in which case they will be entirely 
     /// independent of each other.
     /// <para></para>
     /// This class cannot be directly instantiated by client code, only by implementing derived 
@@ -606,7 +606,7 @@ namespace Lormemex.Cogs.Runtime
         /// </summary>
         /// <param name="name">Target namespace</param>
         /// <param name="assemblyType">Type to call GetAssembly with</param>
-        /// <param name="prefix">Prefix to attatch to the type path</param>
+        /// <param name="prefix">Prefix to attach to the type path</param>
         public void AutoRegisterTypesInNamespace(string name, Type assemblyType, string prefix = "")
         {
             foreach (var t in Assembly.GetAssembly(assemblyType).GetTypes()
